@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EveryplayPrizePanelClick : MonoBehaviour
+{
+	void OnMouseDown()
+	{
+		EveryplayPrizeHandler.ClickedPrizePanel();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FooterButtonSpaceByDeviceChange : MonoBehaviour
+{
+	public float iPadSpace;
+	public float iPhoneSpace;
+	void Awake()
+	{
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Each release of a press raises the touch sensitivity by 1, but only while in touch mode.
+/// </summary>
+public class IncreaseTouch : MonoBehaviour {
+
+	private SpriteRenderer sRenderer;
+	public Sprite normalTexture;
+	public Sprite onPressTexture;
+	
+	void Awake(){
+		sRenderer = GetComponent<SpriteRenderer>();
+		// The sprite the renderer starts with overrides whatever normalTexture was set in the
+		// inspector.
+		normalTexture = sRenderer.sprite;
+	}
+	
+	void OnEnable(){
+		sRenderer.sprite = normalTexture;
+	}
+	
+	void OnPress(bool isDown){
+		bool isTouchMode = GameManager.GetControlMode() == GameManager.ControlMode.TOUCHABLE;
+		if(isTouchMode){
+			if(isDown){
+				sRenderer.sprite = onPressTexture;
+			}
+			else{
+				GameManager.SetTouchSensitivity(GameManager.GetTouchSensitivity() + 1);
+				sRenderer.sprite = normalTexture;
+			}
+		}
+	}
+}
