@@ -26,7 +26,7 @@ public class GyroscopeController : ButtonControlGUI {
 	}
 	
 	public override void trigger() {
-		GameManager.SetControlMode(GameManager.ControlMode.GYROSCOPE);
+		GameManager.SetControlMode(GameManager.ControlMode.cGyroscope);
 		// The click sound plays only when sound fx are on and a sound source is assigned.
 		if (GameManager.IsSoundFxActive() && buttonSound) {
 			buttonSound.Play();	

@@ -56,7 +56,7 @@ public class HornUseButton : MonoBehaviour {
 	{
 		HornCurrentAmountLabel.RenewHornAmount();
 		
-		if( GameManager.GetControlMode() == GameManager.ControlMode.TOUCH)
+		if( GameManager.GetControlMode() == GameManager.ControlMode.cButton)
 		{
 			transform.position = touchControlPos;
 		}

@@ -22,7 +22,7 @@ public class IncreaseGyroSens : MonoBehaviour {
 	
 	void OnPress(bool isDown){
 		
-		bool isGyroScope = GameManager.GetControlMode() == GameManager.ControlMode.GYROSCOPE;
+		bool isGyroScope = GameManager.GetControlMode() == GameManager.ControlMode.cGyroscope;
 		if(isGyroScope){
 			if(isDown){
 				sRenderer.sprite = onPressTexture;

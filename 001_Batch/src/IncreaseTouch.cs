@@ -21,7 +21,7 @@ public class IncreaseTouch : MonoBehaviour {
 	}
 	
 	void OnPress(bool isDown){
-		bool isTouchMode = GameManager.GetControlMode() == GameManager.ControlMode.TOUCHABLE;
+		bool isTouchMode = GameManager.GetControlMode() == GameManager.ControlMode.cButton;
 		if(isTouchMode){
 			if(isDown){
 				sRenderer.sprite = onPressTexture;

@@ -36,7 +36,7 @@ public class SelectedControlType : MonoBehaviour
 	public void ChangeControlSettingTextures ()
 	{
 
-		if (GameManager.GetControlMode() == GameManager.ControlMode.touch) {
+		if (GameManager.GetControlMode() == GameManager.ControlMode.cButton) {
 			touchButtonSelected.enabled = true;
 			gyroButtonSelected.enabled = false;
 

@@ -8,7 +8,7 @@ public class SetButton : MonoBehaviour {
 	/// then it turns itself off so it can fire again.
 	/// </summary>
 	void OnEnable () {
-		GameManager.SetControlMode(GameManager.ControlMode.Buttons);
+		GameManager.SetControlMode(GameManager.ControlMode.cButton);
 		controlTypeController.ChangeControlSettingTextures();
 		gameObject.SetActive(false);
 	}

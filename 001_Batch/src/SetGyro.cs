@@ -8,7 +8,7 @@ public class SetGyro : MonoBehaviour {
 	/// itself so it can be re-enabled.
 	/// </summary>
 	void OnEnable () {
-		GameManager.SetControlMode(GameManager.ControlMode.Tilt);
+		GameManager.SetControlMode(GameManager.ControlMode.cGyroscope);
 		controlTypeController.ChangeControlSettingTextures();
 		gameObject.SetActive(false);
 	}

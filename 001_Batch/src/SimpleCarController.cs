@@ -152,7 +152,7 @@ public class SimpleCarController : MonoBehaviour {
 		}
 		
 		
-		if (GameManager.GetControlMode() == GameManager.ControlMode.Gyroscope) {
+		if (GameManager.GetControlMode() == GameManager.ControlMode.cGyroscope) {
 			// Steer limit scales as 0.5 + 0.1 * sensitivity. For example, sensitivity 5 keeps the
 			// full limit. This runs once in Awake, so it must come before anything reads the
 			// limits.
@@ -431,7 +431,7 @@ public class SimpleCarController : MonoBehaviour {
 			}
 		}
 		else {
-			if (GameManager.GetControlMode() == GameManager.ControlMode.Gyroscope) {
+			if (GameManager.GetControlMode() == GameManager.ControlMode.cGyroscope) {
 				steer = Input.acceleration.x;
 				if (Mathf.Abs(steer) < 0.01f) {
 					steer = 0;
@@ -856,7 +856,7 @@ public class SimpleCarController : MonoBehaviour {
 
 	void GetTouch() {
 
-		if (GameManager.GetControlMode() == GameManager.ControlMode.Gyroscope) {
+		if (GameManager.GetControlMode() == GameManager.ControlMode.cGyroscope) {
 			GetTouchGyroscopeMode();
 		} else {
 			GetTouchButtonMode();
