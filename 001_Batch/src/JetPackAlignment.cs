@@ -6,7 +6,7 @@ public class JetPackAlignment : MonoBehaviour {
 	int clickedMissileId;
 
 	void OnEnable () {
-		if(GameManager.selectedDriver == 1) {
+		if(GameManager.getSelectedDriver() == 1) {
 			// Driver 1 gets its own jetpack offset; every other driver shares the second position.
 			transform.localPosition = new Vector3(0f, 1.3f, -1f);
 		} else {

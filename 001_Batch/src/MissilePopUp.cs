@@ -20,7 +20,7 @@ public class MissilePopUp : MonoBehaviour {
 		if(ClickedMissile.clickedMissile != -1) {
 			missiles [ClickedMissile.clickedMissile].SetActive (true);
 
-			if(PlayerManager.getMoney () > PlayerManager.missileCost[ClickedMissile.clickedMissile]) {
+			if(PlayerManager.GetMoney () > PlayerManager.GetMissileCost(ClickedMissile.clickedMissile)) {
 				yesButton.SetActive(true);
 				yesButtonDeactivated.SetActive(false);
 			} else {

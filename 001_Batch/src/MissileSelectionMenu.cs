@@ -99,7 +99,7 @@ public class MissileSelectionMenu : MonoBehaviour {
         arg1.Add("time", animationTime);
 		arg1.Add("position", sceneTargetPosition);
         iTween.MoveTo(background, arg1);
-		if(GameManager.isSoundFxActive) {
+		if(GameManager.IsSoundFxActive()) {
 			menuIntroSound.PlayDelayed(delayAnimation);
 		}
 		
@@ -108,7 +108,7 @@ public class MissileSelectionMenu : MonoBehaviour {
         arg2.Add("time", animationTime);
 		arg2.Add("position", missileTargetPosition);
         iTween.MoveTo(missiles, arg2);
-		if(GameManager.isSoundFxActive) {
+		if(GameManager.IsSoundFxActive()) {
 			missileIntroSound.PlayDelayed(delayAnimation + animationTime);
 		}
 		
@@ -124,7 +124,7 @@ public class MissileSelectionMenu : MonoBehaviour {
 		arg4.Add("position", dolmusPanelTargetPosition);
         iTween.MoveTo(dolmusPanel, arg4);
 		
-		if(GameManager.isSoundFxActive) {
+		if(GameManager.IsSoundFxActive()) {
 			jetPackSound.PlayDelayed(delayAnimation + animationTime*2.2f);
 		}
 	}
