@@ -276,7 +276,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public static int GetCoinRecord(){
-		return coinRecord;
+		return PlayerManager.GetCoinRecord();
 	}
 	
 	/// <summary>
@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public static int GetDistanceRecord(){
-		return distanceRecord;
+		return PlayerManager.GetDistanceRecord();
 	}
 	
 	public static void SetDistanceRecord(int distance){
