@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine and the game keep static state, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts each test from a clean engine and fresh game statics, as a new run of the app.</summary>
+static class Fixture
+{
+	/// <summary>
+	/// A clean engine (an empty prefs file of its own, or the given one read back as after a
+	/// restart) and the game's static state back to its first values.
+	/// </summary>
+	public static void Restart(string prefsPath = null)
+	{
+		Host.Reset(prefsPath);
+		ResetStatics(typeof(GameManager));
+		ResetStatics(typeof(PlayerManager));
+	}
+
+	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
+
+	// The first call notes the type's static fields; every call puts those values back.
+	static void ResetStatics(Type type)
+	{
+		foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			if (field.IsLiteral || field.IsInitOnly)
+				continue;
+			if (!firstValues.ContainsKey(field))
+				firstValues[field] = Copy(field.GetValue(null));
+			field.SetValue(null, Copy(firstValues[field]));
+		}
+	}
+
+	static object Copy(object value)
+	{
+		Array array = value as Array;
+		return array != null ? array.Clone() : value;
+	}
+
+	/// <summary>The menu scene's managers, built as level 1 holds them.</summary>
+	public static GameManager BuildMenu(out GameObject splash, out GameObject startingMenu)
+	{
+		GameManager gameManager = null;
+		GameObject splashScreen = null, menu = null;
+		Host.Build(() => {
+			gameManager = new GameObject("GameManager").AddComponent<GameManager>();
+			gameManager.splashScreen = splashScreen = new GameObject("SplashScreen");
+			gameManager.startingMenu = menu = new GameObject("StartingMenu");
+			menu.SetActive(false);
+			new GameObject("PlayerManager").AddComponent<PlayerManager>();
+		});
+		splash = splashScreen;
+		startingMenu = menu;
+		return gameManager;
+	}
+
+	public static T Add<T>(string name = null) where T : Component
+	{
+		T component = null;
+		Host.Build(() => component = new GameObject(name ?? typeof(T).Name).AddComponent<T>());
+		return component;
+	}
+}
