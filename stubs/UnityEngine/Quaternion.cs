@@ -61,7 +61,7 @@ namespace UnityEngine
 		{
 			degrees %= 360f;
 			if (degrees < 0f) degrees += 360f;
-			return degrees >= 359.9999f ? 0f : degrees;
+			return degrees >= 359.9999f || degrees == 0f ? 0f : degrees;
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
