@@ -59,10 +59,10 @@ static class Fixture
 		return gameManager;
 	}
 
-	public static T Add<T>(string name = null) where T : Component
+	public static T Add<T>() where T : Component
 	{
 		T component = null;
-		Host.Build(() => component = new GameObject(name ?? typeof(T).Name).AddComponent<T>());
+		Host.Build(() => component = new GameObject(typeof(T).Name).AddComponent<T>());
 		return component;
 	}
 }

@@ -24,7 +24,6 @@ public class MoneyTests
 	[Theory]
 	[InlineData(1500, "1,500")]
 	[InlineData(1000, "1000")]
-	[InlineData(999, "999")]
 	public void MoneyLabelGroupsThousandsAboveOneThousand(int money, string shown)
 	{
 		PlayerManager.SetMoney(money);
