@@ -465,27 +465,11 @@ namespace UnityEngine
 			if (target is GameObject)
 			{
 				GameObject go = (GameObject)target;
-				List<GameObject> subtree = go.Subtree();
-				foreach (GameObject g in subtree)
-					foreach (Component c in g.components.ToArray())
-						if (c is Behaviour && ((Behaviour)c).live)
-						{
-							((Behaviour)c).live = false;
-							Send((Behaviour)c, "OnDisable");
-						}
-				foreach (GameObject g in subtree)
-					foreach (Component c in g.components.ToArray())
-						if (c is Behaviour && ((Behaviour)c).awoken)
-							Send((Behaviour)c, "OnDestroy");
-				foreach (GameObject g in subtree)
+				foreach (GameObject g in go.Subtree())
 				{
+					foreach (Component c in g.components.ToArray())
+						Retire(c);
 					g.destroyed = true;
-					foreach (Component c in g.components)
-					{
-						c.destroyed = true;
-						if (c is MonoBehaviour)
-							((MonoBehaviour)c).StopAllCoroutines();
-					}
 					objects.Remove(g);
 				}
 				Transform parent = go.transform.parent;
@@ -499,23 +483,29 @@ namespace UnityEngine
 			else if (target is Component)
 			{
 				Component c = (Component)target;
-				Behaviour b = c as Behaviour;
-				if (b != null && b.live)
-				{
-					b.live = false;
-					Send(b, "OnDisable");
-				}
-				if (b != null && b.awoken)
-					Send(b, "OnDestroy");
-				if (c is MonoBehaviour)
-					((MonoBehaviour)c).StopAllCoroutines();
+				Retire(c);
 				c.owner.components.Remove(c);
-				c.destroyed = true;
 			}
 			else
 			{
 				target.destroyed = true;
 			}
+		}
+
+		// A component's last messages (OnDisable if live, OnDestroy if awoken); then it reads as null.
+		static void Retire(Component c)
+		{
+			Behaviour b = c as Behaviour;
+			if (b != null && b.live)
+			{
+				b.live = false;
+				Send(b, "OnDisable");
+			}
+			if (b != null && b.awoken)
+				Send(b, "OnDestroy");
+			if (c is MonoBehaviour)
+				((MonoBehaviour)c).StopAllCoroutines();
+			c.destroyed = true;
 		}
 
 		/// <summary>
