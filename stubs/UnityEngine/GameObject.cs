@@ -134,6 +134,7 @@ namespace UnityEngine
 
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		/// <summary>Active objects with the tag.</summary>
 		public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -9,6 +9,7 @@ namespace UnityEngine
 	public sealed class GUIText : GUIElement
 	{
 		public string text { get; set; } = string.Empty;
+		public Material material { get; set; } = new Material();
 	}
 
 	public sealed class GUITexture : GUIElement

@@ -48,6 +48,15 @@ namespace UnityEngine
 		public static readonly List<string> Logs = new List<string>();
 		public static readonly List<string> Errors = new List<string>();
 		public static readonly List<string> OpenedUrls = new List<string>();
+		/// <summary>The fingers on the screen, as Input.touches reports them, until changed.</summary>
+		public static Touch[] Touches = new Touch[0];
+		public static Vector3 Acceleration;
+		public static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
+		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+		static readonly List<Vector2> guiClicks = new List<Vector2>();
+		static readonly List<KeyValuePair<Vector2, float>> guiSlides = new List<KeyValuePair<Vector2, float>>();
 
 		public static int LoadedLevel { get; private set; }
 		public static int PendingLevel { get; private set; } = -1;
@@ -91,6 +100,14 @@ namespace UnityEngine
 			Logs.Clear();
 			Errors.Clear();
 			OpenedUrls.Clear();
+			Touches = new Touch[0];
+			Acceleration = Vector3.zero;
+			Axes.Clear();
+			keysHeld.Clear();
+			keysDown.Clear();
+			keysUp.Clear();
+			guiClicks.Clear();
+			guiSlides.Clear();
 			if (tempPrefsPath != null && File.Exists(tempPrefsPath) && tempPrefsPath != prefsPath)
 				File.Delete(tempPrefsPath);
 			if (prefsPath == null)
@@ -192,8 +209,109 @@ namespace UnityEngine
 			SendToLive("LateUpdate");
 			SendToLive("OnGUI");
 			RunDestroys();
+			keysDown.Clear();
+			keysUp.Clear();
+			guiClicks.Clear();
+			guiSlides.Clear();
 			if (PendingLevel >= 0)
 				LoadLevel(PendingLevel);
+		}
+
+		/// <summary>The key goes down; Input.GetKeyDown sees it during the next frame.</summary>
+		public static void PressKey(KeyCode key)
+		{
+			keysHeld.Add(key);
+			keysDown.Add(key);
+		}
+
+		/// <summary>
+		/// An NGUI tap on the object: OnPress(true), OnPress(false) and OnClick go to every script
+		/// on it, as NGUI's SendMessage does. An inactive object, or one whose collider is
+		/// disabled, is not hit: false.
+		/// </summary>
+		public static bool Click(GameObject go)
+		{
+			if (!Hit(go))
+				return false;
+			SendToAll(go, "OnPress", true);
+			SendToAll(go, "OnPress", false);
+			SendToAll(go, "OnClick");
+			return true;
+		}
+
+		/// <summary>The mouse goes down over the object's collider: OnMouseDown to its scripts.</summary>
+		public static bool MouseDown(GameObject go)
+		{
+			if (!Hit(go))
+				return false;
+			SendToAll(go, "OnMouseDown");
+			return true;
+		}
+
+		/// <summary>The mouse comes up after pressing the object: OnMouseUp to its scripts.</summary>
+		public static bool MouseUp(GameObject go)
+		{
+			if (!Hit(go))
+				return false;
+			SendToAll(go, "OnMouseUp");
+			return true;
+		}
+
+		static bool Hit(GameObject go)
+		{
+			if (!go || !go.activeInHierarchy)
+				return false;
+			Collider collider = go.GetComponent<Collider>();
+			return collider == null || collider.enabled;
+		}
+
+		static void SendToAll(GameObject go, string message, params object[] args)
+		{
+			foreach (Component c in go.components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed && go.activeInHierarchy)
+					Send((MonoBehaviour)c, message, args);
+		}
+
+		/// <summary>A tap at a point of the GUI (pixels, y down): the GUI.Button drawn under it during the next frame is pressed.</summary>
+		public static void ClickGUI(Vector2 point)
+		{
+			guiClicks.Add(point);
+		}
+
+		/// <summary>A drag on the GUI.HorizontalSlider drawn under the point (pixels, y down) during the next frame, to value.</summary>
+		public static void SlideGUI(Vector2 point, float value)
+		{
+			guiSlides.Add(new KeyValuePair<Vector2, float>(point, value));
+		}
+
+		internal static bool TakeGUIClick(Rect position)
+		{
+			foreach (Vector2 point in guiClicks)
+				if (position.Contains(point))
+				{
+					guiClicks.Remove(point);
+					return true;
+				}
+			return false;
+		}
+
+		internal static bool GUISlide(Rect position, out float value)
+		{
+			foreach (KeyValuePair<Vector2, float> slide in guiSlides)
+				if (position.Contains(slide.Key))
+				{
+					value = slide.Value;
+					return true;
+				}
+			value = 0f;
+			return false;
+		}
+
+		/// <summary>The key comes up; Input.GetKeyUp sees it during the next frame.</summary>
+		public static void ReleaseKey(KeyCode key)
+		{
+			keysHeld.Remove(key);
+			keysUp.Add(key);
 		}
 
 		public static void Frames(int count)

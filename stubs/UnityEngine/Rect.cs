@@ -80,6 +80,47 @@ namespace UnityEngine
 			return r;
 		}
 
+		/// <summary>The inverse matrix (Gauss-Jordan); all zeros when the matrix has none.</summary>
+		public Matrix4x4 inverse
+		{
+			get
+			{
+				Matrix4x4 a = this, r = identity;
+				for (int column = 0; column < 4; column++)
+				{
+					int pivot = column;
+					for (int row = column + 1; row < 4; row++)
+						if (Math.Abs(a[row, column]) > Math.Abs(a[pivot, column]))
+							pivot = row;
+					if (Math.Abs(a[pivot, column]) < 1e-12f)
+						return new Matrix4x4();
+					for (int k = 0; k < 4; k++)
+					{
+						float swap = a[column, k]; a[column, k] = a[pivot, k]; a[pivot, k] = swap;
+						swap = r[column, k]; r[column, k] = r[pivot, k]; r[pivot, k] = swap;
+					}
+					float scale = 1f / a[column, column];
+					for (int k = 0; k < 4; k++)
+					{
+						a[column, k] *= scale;
+						r[column, k] *= scale;
+					}
+					for (int row = 0; row < 4; row++)
+					{
+						float factor = a[row, column];
+						if (row == column || factor == 0f)
+							continue;
+						for (int k = 0; k < 4; k++)
+						{
+							a[row, k] -= factor * a[column, k];
+							r[row, k] -= factor * r[column, k];
+						}
+					}
+				}
+				return r;
+			}
+		}
+
 		public Vector3 MultiplyPoint3x4(Vector3 p)
 		{
 			Vector3 r = Vector3.zero;
