@@ -67,22 +67,22 @@ public class Garaj_HornSelection : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Any index not listed falls back to "inapp.p01", the same product as index 7.
+	/// Any index not listed falls back to "h01", the same product as index 7.
 	/// </summary>
 	private string _ConvertStoreIndex(int index) {
-		string tempString = "inapp.p01";
+		string tempString = "h01";
 		switch (index) {
 		case 3:
-			tempString = "inapp.p03";
+			tempString = "h03";
 			break;
 		case 7:
-			tempString = "inapp.p01";
+			tempString = "h01";
 			break;
 		case 9:
-			tempString = "inapp.p02";
+			tempString = "h02";
 			break;
 		case 13:
-			tempString = "inapp.p04";
+			tempString = "h04";
 			break;
 		default:
 			break;
