@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// The footer bar: shows one footer menu at a time, by index (0 is the main menu's, 2 the
+/// garage's) or as the object itself, at the bar's normal size or at the garage size.
+/// </summary>
+public class FooterScript : MonoBehaviour {
+
+	public GameObject[] footerMenus;
+	public Vector3 garageScale = Vector3.one;
+	Vector3 normalScale;
+
+	void Awake() {
+		normalScale = transform.localScale;
+	}
+
+	public void ActivateFooterMenu(int index) {
+		ActivateFooterMenu(footerMenus[index]);
+	}
+
+	public void ActivateFooterMenu(GameObject menu) {
+		transform.localScale = normalScale;
+		foreach (GameObject footerMenu in footerMenus) {
+			footerMenu.SetActive(footerMenu == menu);
+		}
+	}
+
+	public void ActivateFooterMenuGarageSize() {
+		transform.localScale = garageScale;
+	}
+}
