@@ -108,6 +108,12 @@ namespace UnityEngine
 			keysUp.Clear();
 			guiClicks.Clear();
 			guiSlides.Clear();
+			GUI.skin = null;
+			GUI.matrix = Matrix4x4.identity;
+			GUI.depth = 0;
+			AudioListener.volume = 1f;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
+			Application.targetFrameRate = -1;
 			if (tempPrefsPath != null && File.Exists(tempPrefsPath) && tempPrefsPath != prefsPath)
 				File.Delete(tempPrefsPath);
 			if (prefsPath == null)

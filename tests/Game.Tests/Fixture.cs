@@ -17,8 +17,17 @@ static class Fixture
 	public static void Restart(string prefsPath = null)
 	{
 		Host.Reset(prefsPath);
-		ResetStatics(typeof(GameManager));
-		ResetStatics(typeof(PlayerManager));
+		foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+			if (!type.ContainsGenericParameters)
+				ResetStatics(type);
+		AdMobAndroid.Reset();
+		TwitterAndroid.Reset();
+		FacebookAndroid.Reset();
+		UnityEngine.Advertisements.Advertisement.Reset();
+		Social.Reset();
+		Everyplay.Reset();
+		InAppBilling.Reset();
+		Parse.ParseCloud.Reset();
 	}
 
 	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
