@@ -34,6 +34,21 @@ static class Program
 			+ ", PlayerApplicationOpenCount " + GameManager.GetPlayerApplicationOpenCount());
 		Console.WriteLine("Distance record: " + GameManager.GetDistanceRecord() + " m");
 
+		// The player's way from the main menu to the start button.
+		Host.Frames(50);
+		Console.WriteLine("Main menu " + Shown("MainMenu") + ", footer menu: " + ShownFooter());
+		Host.Click(Find("Driver1"));
+		Console.WriteLine("Tap on driver card 1: selected driver " + GameManager.getSelectedDriver()
+			+ ", main menu " + Shown("MainMenu") + ", track selection " + Shown("TrackSelection"));
+		Host.Frames(60);
+		Host.Click(Find("Track0"));
+		Console.WriteLine("Tap on track 0: selected track " + GameManager.getSelectedTrack()
+			+ ", track selection " + Shown("TrackSelection") + ", garage " + Shown("Garage")
+			+ ", footer menu: " + ShownFooter());
+		Host.RunUntil(() => Find("StartButton").activeInHierarchy, 100);
+		Console.WriteLine("Garage intro done at frame " + Time.frameCount + ": start button " + Shown("StartButton")
+			+ ", selected jetpack " + GameManager.getSelectedMissile());
+
 		Host.Quit();
 		Console.WriteLine("Quit; prefs saved to " + Host.PrefsPath);
 		foreach (string error in Host.Errors)
@@ -44,6 +59,49 @@ static class Program
 	static string OnOff(bool on)
 	{
 		return on ? "on" : "off";
+	}
+
+	static GameObject Find(string name)
+	{
+		foreach (GameObject root in menuRoots)
+			if (Find(root, name) != null)
+				return Find(root, name);
+		return null;
+	}
+
+	static GameObject Find(GameObject root, string name)
+	{
+		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+			if (t.name == name)
+				return t.gameObject;
+		return null;
+	}
+
+	static string Shown(string name)
+	{
+		return Find(name).activeInHierarchy ? "shown" : "hidden";
+	}
+
+	static string ShownFooter()
+	{
+		foreach (GameObject menu in Find("Footer").GetComponent<FooterScript>().footerMenus)
+			if (menu.activeSelf)
+				return menu.name;
+		return "none";
+	}
+
+	static readonly System.Collections.Generic.List<GameObject> menuRoots = new System.Collections.Generic.List<GameObject>();
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
 	}
 
 	// Scene 0: the boot scene with the PreLoader.
@@ -67,5 +125,120 @@ static class Program
 		moneyLabel.tag = "GetMoney";
 		moneyLabel.AddComponent<GUIText>();
 		moneyLabel.AddComponent<GetMoney>();
+
+		BuildMenuScreens();
+	}
+
+	// The footer, the main menu with the driver cards, track selection and the garage with the
+	// start button, wired as the menu scene wires them.
+	static void BuildMenuScreens()
+	{
+		menuRoots.Clear();
+		var camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		var sounds = new GameObject("MenuSounds");
+		sounds.AddComponent<AudioSource>();
+		sounds.AddComponent<MenuSounds>().clips = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+
+		var footerObject = new GameObject("Footer");
+		var footer = footerObject.AddComponent<FooterScript>();
+		footer.footerMenus = new[] { Child(footerObject, "MainFooter"), Child(footerObject, "TrackFooter"), Child(footerObject, "GarageFooter") };
+
+		var mainMenu = new GameObject("MainMenu");
+		var menuScript = mainMenu.AddComponent<MenuScript>();
+		menuScript.footerScript = footer;
+		menuScript.carIntro = Add<CarIntro>(mainMenu, "Cars");
+		menuScript.carIntro.cars = new[] { Child(mainMenu, "MenuCar") };
+
+		var trackMenu = new GameObject("TrackSelection");
+		var trackSelection = trackMenu.AddComponent<TrackSelection>();
+		var avatar = Add<DriverAvatarAnim>(trackMenu, "DriverAvatar");
+		var back = Add<MainMenuSelection>(trackMenu, "Back");
+		back.mainMenu = mainMenu;
+		back.trackSelectionMenu = trackMenu;
+		back.menuScript = menuScript;
+		back.trackSelection = trackSelection;
+		back.driverAnim = avatar;
+		back.delay = 1f;
+
+		for (int i = 1; i <= 5; i++)
+		{
+			var card = Child(mainMenu, "Driver" + i);
+			card.AddComponent<BoxCollider>();
+			var select = card.AddComponent<TrackSelectEnable>();
+			select.driverIndex = i - 1;
+			select.menuScript = menuScript;
+			select.trackSelectionMenu = trackMenu;
+			var trigger = card.AddComponent<ScrollTriggerOnClickDriver>();
+			trigger.DriverIndex = i;
+			trigger.TriggerScript = select;
+			trigger.BuyPanel = Child(card, "BuyPanel");
+			trigger.BuyPanel.SetActive(false);
+		}
+
+		var garage = BuildGarage(footer);
+		var selectedTrack = Add<SelectedTexture>(trackMenu, "SelectedTrack");
+		selectedTrack.gameObject.AddComponent<BoxCollider>();
+		selectedTrack.renderer = selectedTrack.gameObject.AddComponent<SpriteRenderer>();
+		selectedTrack.sprites = new[] { new Sprite(), new Sprite(), new Sprite() };
+		for (int t = 0; t < 3; t++)
+		{
+			var button = Child(trackMenu, "Track" + t);
+			button.AddComponent<BoxCollider>();
+			var trigger = button.AddComponent<ScrollTriggerOnClickTrack>();
+			trigger.TrackIndex = t;
+			var select = Add<MissileSelectionMenuButton>(button, "SelectTrack" + t);
+			select.id = t;
+			select.selectedTrack = selectedTrack;
+			select.trackSelection = trackSelection;
+			select.trackAnim = avatar;
+			select.missileSelectionMenu = garage;
+			select.gameObject.SetActive(false);
+			trigger.ObjectToEnable = select.gameObject;
+			trigger.BuyPanel = Child(button, "BuyPanel");
+			trigger.BuyPanel.SetActive(false);
+		}
+		// Track 0 is always open: its card saves it so.
+		var track0 = Find(trackMenu, "Track0").AddComponent<LockedTrack0>();
+		track0.guiBGUnlocked = Add<SpriteRenderer>(track0.gameObject, "Unlocked");
+		track0.onTheTabela = Add<LogoAnimation>(track0.gameObject, "Logo");
+		trackMenu.SetActive(false);
+		menuRoots.AddRange(new[] { footerObject, mainMenu, trackMenu, garage });
+	}
+
+	// The jetpack (missile) selection menu with the garage intro and the start button.
+	static GameObject BuildGarage(FooterScript footer)
+	{
+		var garage = new GameObject("Garage");
+		var menu = garage.AddComponent<MissileSelectionMenu>();
+		menu.missiles = Child(garage, "Jetpacks");
+		menu.repairer = Child(garage, "Repairer");
+		menu.dolmusPanel = Child(garage, "DolmusPanel");
+		menu.background = Child(garage, "Background");
+		menu.footerMenu = footer.footerMenus[1];
+		menu.footerScript = footer;
+		menu.time = 1.5f;
+		menu.killTime = 1.5f;
+		menu.jetpackIntro = menu.missiles.AddComponent<JetpackIntro>();
+		menu.jetpackIntro.time = 0.5f;
+		menu.menuIntroSound = garage.AddComponent<AudioSource>();
+		menu.missileIntroSound = menu.menuIntroSound;
+		menu.jetPackSound = menu.menuIntroSound;
+
+		var intro = garage.AddComponent<GarageMenuIntro>();
+		intro.vehicle = Child(garage, "Vehicle");
+		intro.usta = Child(garage, "Usta");
+		intro.footerScript = footer;
+		intro.avatarDriverCollider = intro.vehicle.AddComponent<BoxCollider>();
+		intro.avatarTabelaCollider = intro.usta.AddComponent<BoxCollider>();
+		intro.gameStartButton = Child(garage, "StartButton");
+		var startButton = intro.gameStartButton.AddComponent<ButtonControlGUI>();
+		startButton.renderer = intro.gameStartButton.AddComponent<SpriteRenderer>();
+		startButton.triggerObject = Child(garage, "Loading");
+		startButton.triggerObject.AddComponent<LoaderScreenLoader>().engine = startButton.triggerObject.AddComponent<AudioSource>();
+		startButton.triggerObject.SetActive(false);
+		garage.SetActive(false);
+		return garage;
 	}
 }
