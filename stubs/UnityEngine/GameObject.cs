@@ -135,6 +135,8 @@ namespace UnityEngine
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		/// <summary>Active objects with the tag.</summary>
 		public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -55,6 +55,7 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+		static readonly Dictionary<KeyValuePair<Collider, Collider>, bool> contacts = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
 		static readonly List<Vector2> guiClicks = new List<Vector2>();
 		static readonly List<KeyValuePair<Vector2, float>> guiSlides = new List<KeyValuePair<Vector2, float>>();
 
@@ -114,6 +115,8 @@ namespace UnityEngine
 			AudioListener.volume = 1f;
 			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			Application.targetFrameRate = -1;
+			Physics.Reset();
+			contacts.Clear();
 			if (tempPrefsPath != null && File.Exists(tempPrefsPath) && tempPrefsPath != prefsPath)
 				File.Delete(tempPrefsPath);
 			if (prefsPath == null)
@@ -207,6 +210,7 @@ namespace UnityEngine
 				fixedTime -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
 				SendToLive("FixedUpdate");
+				StepPhysics();
 			}
 			Time.deltaTime = delta;
 			SendToLive("Update");
@@ -311,6 +315,98 @@ namespace UnityEngine
 				}
 			value = 0f;
 			return false;
+		}
+
+		/// <summary>Enabled colliders on active objects.</summary>
+		internal static List<Collider> Colliders()
+		{
+			var list = new List<Collider>();
+			foreach (GameObject go in objects)
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is Collider && !c.destroyed && ((Collider)c).enabled)
+							list.Add((Collider)c);
+			return list;
+		}
+
+		/// <summary>
+		/// One physics step: each rigidbody that is not kinematic moves by its velocity (frozen axes
+		/// held); then every pair of overlapping colliders, one of them with a rigidbody, gets
+		/// OnTriggerEnter/Stay/Exit (when either is a trigger) or OnCollisionEnter/Stay/Exit, on both
+		/// sides, as the engine sends them.
+		/// </summary>
+		static void StepPhysics()
+		{
+			float dt = Time.fixedDeltaTime * Time.timeScale;
+			foreach (GameObject go in objects.ToArray())
+			{
+				Rigidbody body = go.GetComponent<Rigidbody>();
+				if (body == null || body.isKinematic || !go.activeInHierarchy)
+					continue;
+				Vector3 v = body.velocity;
+				if ((body.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
+				if ((body.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
+				if ((body.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
+				go.transform.position += v * dt;
+			}
+			List<Collider> colliders = Colliders();
+			var now = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if ((ra == null && rb == null) || ReferenceEquals(ra, rb) || Physics.Ignored(a.gameObject.layer, b.gameObject.layer))
+						continue;
+					if (a.bounds.Intersects(b.bounds))
+						now[new KeyValuePair<Collider, Collider>(a, b)] = a.isTrigger || b.isTrigger;
+				}
+			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> pair in now)
+				Contact(pair.Key.Key, pair.Key.Value, pair.Value, contacts.ContainsKey(pair.Key) ? "Stay" : "Enter");
+			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> pair in contacts)
+				if (!now.ContainsKey(pair.Key) && pair.Key.Key && pair.Key.Value && pair.Key.Key.gameObject.activeInHierarchy && pair.Key.Value.gameObject.activeInHierarchy)
+					Contact(pair.Key.Key, pair.Key.Value, pair.Value, "Exit");
+			contacts.Clear();
+			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> pair in now)
+				contacts[pair.Key] = pair.Value;
+		}
+
+		static void Contact(Collider a, Collider b, bool trigger, string phase)
+		{
+			if (trigger)
+			{
+				TellTrigger(a, b, "OnTrigger" + phase);
+				TellTrigger(b, a, "OnTrigger" + phase);
+				return;
+			}
+			Bounds ba = a.bounds, bb = b.bounds;
+			Vector3 low = ba.min, high = ba.max, otherLow = bb.min, otherHigh = bb.max;
+			for (int i = 0; i < 3; i++)
+			{
+				low[i] = Mathf.Max(low[i], otherLow[i]);
+				high[i] = Mathf.Min(high[i], otherHigh[i]);
+			}
+			var point = new ContactPoint[] { new ContactPoint { point = (low + high) * 0.5f } };
+			TellCollision(a, b, "OnCollision" + phase, point);
+			TellCollision(b, a, "OnCollision" + phase, point);
+		}
+
+		// A trigger message goes to the collider's object and to its rigidbody's object, disabled
+		// scripts included, as the engine sends it.
+		static void TellTrigger(Collider self, Collider other, string message)
+		{
+			SendToAll(self.gameObject, message, other);
+			Rigidbody body = self.attachedRigidbody;
+			if (body != null && body.gameObject != self.gameObject)
+				SendToAll(body.gameObject, message, other);
+		}
+
+		// A collision message goes to the rigidbody's object, else the collider's.
+		static void TellCollision(Collider self, Collider other, string message, ContactPoint[] points)
+		{
+			Rigidbody body = self.attachedRigidbody;
+			GameObject target = body != null ? body.gameObject : self.gameObject;
+			SendToAll(target, message, new Collision { collider = other, contacts = points });
 		}
 
 		/// <summary>The key comes up; Input.GetKeyUp sees it during the next frame.</summary>

@@ -40,6 +40,19 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 
+		/// <summary>Enabled, on an active object, and inside the main camera's view.</summary>
+		public bool isVisible
+		{
+			get
+			{
+				Camera main = Camera.main;
+				if (!enabled || !gameObject.activeInHierarchy || main == null)
+					return false;
+				Vector3 view = main.WorldToViewportPoint(transform.position);
+				return view.z > 0f && view.x >= 0f && view.x <= 1f && view.y >= 0f && view.y <= 1f;
+			}
+		}
+
 		public Material sharedMaterial
 		{
 			get { return shared; }
