@@ -56,6 +56,7 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		static readonly Dictionary<KeyValuePair<Collider, Collider>, bool> contacts = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
+		static readonly Dictionary<string, Func<string, byte[]>> webRoutes = new Dictionary<string, Func<string, byte[]>>(StringComparer.OrdinalIgnoreCase);
 		static readonly List<Vector2> guiClicks = new List<Vector2>();
 		static readonly List<KeyValuePair<Vector2, float>> guiSlides = new List<KeyValuePair<Vector2, float>>();
 
@@ -116,6 +117,7 @@ namespace UnityEngine
 			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			Application.targetFrameRate = -1;
 			Physics.Reset();
+			webRoutes.Clear();
 			contacts.Clear();
 			if (tempPrefsPath != null && File.Exists(tempPrefsPath) && tempPrefsPath != prefsPath)
 				File.Delete(tempPrefsPath);
@@ -407,6 +409,25 @@ namespace UnityEngine
 			Rigidbody body = self.attachedRigidbody;
 			GameObject target = body != null ? body.gameObject : self.gameObject;
 			SendToAll(target, message, new Collision { collider = other, contacts = points });
+		}
+
+		/// <summary>
+		/// WWW requests to this host name are answered in-process by the stand-in: it gets the
+		/// address and gives the answer's bytes, or null for "404 Not Found". Routes last until
+		/// Reset.
+		/// </summary>
+		public static void RouteWeb(string hostName, Func<string, byte[]> answer)
+		{
+			webRoutes[hostName] = answer;
+		}
+
+		internal static Func<string, byte[]> Route(string url)
+		{
+			Uri uri;
+			if (!Uri.TryCreate(url.Contains("://") ? url : "http://" + url, UriKind.Absolute, out uri))
+				return null;
+			Func<string, byte[]> answer;
+			return webRoutes.TryGetValue(uri.Host, out answer) ? answer : null;
 		}
 
 		/// <summary>The key comes up; Input.GetKeyUp sees it during the next frame.</summary>
