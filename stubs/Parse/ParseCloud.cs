@@ -1,5 +1,6 @@
-// Stand-in for Parse.ParseCloud, the game's server: the four cloud functions the game calls
-// ("createuser", "updatescore", "getscore", "getweeklist") done in memory over two tables.
+// Stand-in for Parse.ParseCloud, the game's server: the cloud functions the game calls
+// ("createuser", "updatescore", "getscore", "getweeklist", "getbatchmessage") done in memory over
+// two tables and the message of the day.
 // Each call completes at once; an unknown function or a missing parameter faults the task, as a
 // server error would. A test clears the tables with Reset and seeds them directly.
 using System;
@@ -14,11 +15,14 @@ namespace Parse
 		public static readonly Dictionary<string, Dictionary<string, object>> Users = new Dictionary<string, Dictionary<string, object>>();
 		/// <summary>Each user's score in each tournament week.</summary>
 		public static readonly Dictionary<(string id, int week), int> Scores = new Dictionary<(string id, int week), int>();
+		/// <summary>The message the server has for players after a Batch offer; "" for none.</summary>
+		public static string BatchMessage = string.Empty;
 
 		public static void Reset()
 		{
 			Users.Clear();
 			Scores.Clear();
+			BatchMessage = string.Empty;
 		}
 
 		public static CloudTask<T> CallFunctionAsync<T>(string name, IDictionary<string, object> parameters)
@@ -34,6 +38,7 @@ namespace Parse
 				case "updatescore": return UpdateScore(parameters);
 				case "getscore": return GetScore(parameters);
 				case "getweeklist": return GetWeekList(parameters);
+				case "getbatchmessage": return BatchMessage;
 				default: throw new InvalidOperationException("Cloud function not found: " + name);
 			}
 		}

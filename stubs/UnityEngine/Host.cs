@@ -284,6 +284,21 @@ namespace UnityEngine
 					Send((MonoBehaviour)c, message, args);
 		}
 
+		/// <summary>
+		/// A message from native code to a script, as the engine's UnitySendMessage delivers it:
+		/// to every script of the active object of that name. False if there is none.
+		/// </summary>
+		public static bool UnitySendMessage(string objectName, string methodName, string message)
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (go.name == objectName && go.activeInHierarchy)
+				{
+					SendToAll(go, methodName, message);
+					return true;
+				}
+			return false;
+		}
+
 		/// <summary>A tap at a point of the GUI (pixels, y down): the GUI.Button drawn under it during the next frame is pressed.</summary>
 		public static void ClickGUI(Vector2 point)
 		{
