@@ -103,9 +103,8 @@ public class BuyAbi : Singleton<BuyAbi> {
 
     private void HandleTwitterFinishedRequestEvent(object result)
     {
-        // Any non-null Twitter request result counts as success, even without a tweet started from
-        // this popup.
-        if (result != null)
+        // Only a tweet started by BuyAbiWith grants the unlock, as in tweetSheetCompletedEvent.
+        if (result != null && tweetBuyProccessing)
         {
             Prime31.Utils.logObject(result);
             tweetBuyProccessing = false;
