@@ -11,6 +11,7 @@ static class Program
 		Host.EchoLog = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
 		Host.RegisterLevel(0, BuildPreLoader);
 		Host.RegisterLevel(1, BuildMenu);
+		Host.RegisterLevel(2, RaceLevel.Build);
 
 		Host.LoadLevel(0);
 		if (!Host.RunUntil(() => Application.loadedLevel == 1, 10))
@@ -49,11 +50,112 @@ static class Program
 		Console.WriteLine("Garage intro done at frame " + Time.frameCount + ": start button " + Shown("StartButton")
 			+ ", selected jetpack " + GameManager.getSelectedMissile());
 
+		// The start button shows the loading screen, which loads the race (level 2).
+		GameObject startButton = Find("StartButton");
+		GameObject loading = startButton.GetComponent<ButtonControlGUI>().triggerObject;
+		Host.Click(startButton);
+		Console.WriteLine("Tap on the start button: loading screen " + (loading.activeInHierarchy ? "shown" : "hidden")
+			+ ", tip \"" + loading.guiText.text + "\"");
+		if (!Host.RunUntil(() => Application.loadedLevel == 2, 100))
+		{
+			Console.WriteLine("The race (level 2) did not load.");
+			return 1;
+		}
+		Console.WriteLine("Level 2 (race) loaded at frame " + Time.frameCount + ": minibus " + RaceLevel.Dolmuses.dolmusList[GameManager.getSelectedDriver()].name
+			+ ", money " + PlayerManager.GetMoney());
+		Race();
+
 		Host.Quit();
 		Console.WriteLine("Quit; prefs saved to " + Host.PrefsPath);
 		foreach (string error in Host.Errors)
 			Console.WriteLine("error: " + error);
 		return Host.Errors.Count == 0 ? 0 : 1;
+	}
+
+	// The race in tilt mode, the default control mode (no finger on the screen: the minibus speeds
+	// up by itself): the phone is held level, tilted right, level, left (the minibus passes close
+	// by a car), level, a little left again (into the next one) and level. The start prints what
+	// the game shows every 100 frames, and each swear bubble over a passed or hit car, the crash,
+	// the popup and the restart screen as they come.
+	const int RaceFrames = 860;
+
+	static void Race()
+	{
+		float[] tilt = { 0f, 0.06f, 0f, -0.06f, 0f, -0.06f, 0f };
+		int[] until = { 100, 160, 260, 294, 420, 430, RaceFrames };
+		int step = 0;
+		var calm = new System.Collections.Generic.HashSet<SelfDrive>();
+		bool crashSeen = false, popUpSeen = false, restartSeen = false;
+		for (int frame = 1; frame <= RaceFrames; frame++)
+		{
+			while (frame > until[step])
+				step++;
+			Host.Acceleration = new Vector3(tilt[step], 0f, 0f);
+			Host.Frame();
+			SimpleCarController car = SimpleCarController.instance;
+			// A driver who starts swearing on the road (a car back from the pool may still wear
+			// its last bubble: that one is not news).
+			var nowCalm = new System.Collections.Generic.HashSet<SelfDrive>();
+			foreach (SelfDrive vehicle in Traffic())
+			{
+				if (!vehicle.swear.gameObject.activeSelf)
+					nowCalm.Add(vehicle);
+				else if (calm.Contains(vehicle))
+					Console.WriteLine("  frame " + Time.frameCount + ": swear bubble over " + vehicle.name + " in lane " + vehicle.wayLine
+						+ (vehicle.crashed ? " (crashed)" : " (passed close)"));
+			}
+			calm = nowCalm;
+			if (car.crashed && !crashSeen)
+			{
+				crashSeen = true;
+				Console.WriteLine("  frame " + Time.frameCount + ": the minibus " + (car.isTimeOut ? "ran out of time" : "crashed")
+					+ " at " + RaceLevel.DistanceLabel.text + ", speed " + RaceLevel.SpeedLabel.text);
+			}
+			if (RaceLevel.PopUp.activeSelf && !popUpSeen)
+			{
+				popUpSeen = true;
+				Console.WriteLine("  frame " + Time.frameCount + ": the crash popup is up: continue screen " + Shown(RaceLevel.ContinueScreen)
+					+ ", continue cost \"" + RaceLevel.ContinueCostLabel.text + "\"");
+			}
+			if (RaceLevel.RestartScreen.activeSelf && !restartSeen)
+			{
+				restartSeen = true;
+				Console.WriteLine("  frame " + Time.frameCount + ": the continue offer lapsed: restart screen " + Shown(RaceLevel.RestartScreen)
+					+ ", continue screen " + Shown(RaceLevel.ContinueScreen) + ", total distance \"" + RaceLevel.TotalDistanceLabel.text + "\"");
+			}
+			if (frame % 100 == 0)
+				Console.WriteLine("  frame " + Time.frameCount + ": " + RaceStatus());
+		}
+		SimpleCarController minibus = SimpleCarController.instance;
+		Console.WriteLine("After " + RaceFrames + " race frames: minibus " + (minibus.isTimeOut ? "timed out" : minibus.crashed ? "crashed" : "still driving")
+			+ (minibus.crashed ? ", popup " + Shown(RaceLevel.PopUp) : "")
+			+ "; money " + PlayerManager.GetMoney() + ", coins cashed in " + GameManager.getTotalCoin()
+			+ ", distance record " + GameManager.GetDistanceRecord() + " m");
+	}
+
+	// The traffic on the road: the active vehicles that drive themselves.
+	static System.Collections.Generic.List<SelfDrive> Traffic()
+	{
+		var traffic = new System.Collections.Generic.List<SelfDrive>();
+		foreach (GameObject vehicle in GameObject.FindGameObjectsWithTag("Vehicle"))
+			if (vehicle.GetComponent<SelfDrive>() != null)
+				traffic.Add(vehicle.GetComponent<SelfDrive>());
+		return traffic;
+	}
+
+	static string RaceStatus()
+	{
+		SimpleCarController car = SimpleCarController.instance;
+		return "speed \"" + RaceLevel.SpeedLabel.text + "\", distance \"" + RaceLevel.DistanceLabel.text
+			+ "\", time \"" + RaceLevel.TimerLabel.text.TrimEnd('\0') + "\", coins held " + RaceLevel.Passengers.NumOfCoins()
+			+ ", money \"" + RaceLevel.MoneyLabel.text + "\", traffic " + Traffic().Count
+			+ ", minibus x " + car.transform.position.x.ToString("0.0")
+			+ (car.crashed ? (car.isTimeOut ? ", timed out" : ", crashed") : "");
+	}
+
+	static string Shown(GameObject go)
+	{
+		return go.activeInHierarchy ? "shown" : "hidden";
 	}
 
 	static string OnOff(bool on)
@@ -237,6 +339,7 @@ static class Program
 		startButton.renderer = intro.gameStartButton.AddComponent<SpriteRenderer>();
 		startButton.triggerObject = Child(garage, "Loading");
 		startButton.triggerObject.AddComponent<LoaderScreenLoader>().engine = startButton.triggerObject.AddComponent<AudioSource>();
+		startButton.triggerObject.AddComponent<PreloaderTextChanger>().preLoaderText = startButton.triggerObject.AddComponent<GUIText>();
 		startButton.triggerObject.SetActive(false);
 		garage.SetActive(false);
 		return garage;

@@ -721,7 +721,13 @@ namespace UnityEngine
 			if (target is GameObject)
 			{
 				GameObject go = (GameObject)target;
-				foreach (GameObject g in go.Subtree())
+				List<GameObject> subtree = go.Subtree();
+				// As in the engine, the hierarchy goes inactive first: every script gets its
+				// OnDisable while all the components are still there.
+				foreach (GameObject g in subtree)
+					foreach (Component c in g.components.ToArray())
+						Disable(c);
+				foreach (GameObject g in subtree)
 				{
 					foreach (Component c in g.components.ToArray())
 						Retire(c);
@@ -748,8 +754,8 @@ namespace UnityEngine
 			}
 		}
 
-		// A component's last messages (OnDisable if live, OnDestroy if awoken); then it reads as null.
-		static void Retire(Component c)
+		// OnDisable to a live script that is going.
+		static void Disable(Component c)
 		{
 			Behaviour b = c as Behaviour;
 			if (b != null && b.live)
@@ -757,6 +763,13 @@ namespace UnityEngine
 				b.live = false;
 				Send(b, "OnDisable");
 			}
+		}
+
+		// A component's last messages (OnDisable if live, OnDestroy if awoken); then it reads as null.
+		static void Retire(Component c)
+		{
+			Disable(c);
+			Behaviour b = c as Behaviour;
 			if (b != null && b.awoken)
 				Send(b, "OnDestroy");
 			if (c is MonoBehaviour)
