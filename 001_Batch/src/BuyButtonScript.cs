@@ -59,6 +59,13 @@ public class BuyButtonScript : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// A coin pack can be bought once its store price shows: its collider turns on then.
+    /// </summary>
+    void _EnablePurchase() {
+        collider.enabled = true;
+    }
+
     public void trigger() {
         if (id == 11) {
             GameAdsHandler.ShowImpact(GameAdsHandler.ShowingFor.Coin);
