@@ -4,7 +4,7 @@
 using System;
 using UnityEngine;
 
-static class Program
+static partial class Program
 {
 	static int Main()
 	{
@@ -34,6 +34,8 @@ static class Program
 		Console.WriteLine("App opens: OpenningCounter " + GameManager.openningCounter
 			+ ", PlayerApplicationOpenCount " + GameManager.GetPlayerApplicationOpenCount());
 		Console.WriteLine("Distance record: " + GameManager.GetDistanceRecord() + " m");
+
+		VisitShop();
 
 		// The player's way from the main menu to the start button.
 		Host.Frames(50);
@@ -306,7 +308,7 @@ static class Program
 		track0.guiBGUnlocked = Add<SpriteRenderer>(track0.gameObject, "Unlocked");
 		track0.onTheTabela = Add<LogoAnimation>(track0.gameObject, "Logo");
 		trackMenu.SetActive(false);
-		menuRoots.AddRange(new[] { footerObject, mainMenu, trackMenu, garage });
+		menuRoots.AddRange(new[] { footerObject, mainMenu, trackMenu, garage, BuildShop(mainMenu) });
 	}
 
 	// The jetpack (missile) selection menu with the garage intro and the start button.
