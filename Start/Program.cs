@@ -12,6 +12,9 @@ static partial class Program
 		Host.RegisterLevel(0, BuildPreLoader);
 		Host.RegisterLevel(1, BuildMenu);
 		Host.RegisterLevel(2, RaceLevel.Build);
+		// What is on the device and reachable from it: Batch's native SDK and the time API.
+		BatchUnityBridge.Register();
+		TimeZoneDb.Register();
 
 		Host.LoadLevel(0);
 		if (!Host.RunUntil(() => Application.loadedLevel == 1, 10))

@@ -21,9 +21,11 @@ public static class FacebookAndroid
 	/// <summary>The parameters of the last share dialog shown, or null.</summary>
 	public static Dictionary<string, object> LastShareDialog { get; private set; }
 
+	/// <summary>Also routes the graph's picture addresses to the stand-in, which serves them blank.</summary>
 	public static void init(bool printKeyHash)
 	{
 		initialized = true;
+		UnityEngine.Host.RouteWeb("graph.facebook.com", url => new byte[0]);
 	}
 
 	public static void setSessionLoginBehavior(FacebookSessionLoginBehavior loginBehavior)

@@ -436,13 +436,10 @@ namespace UnityEngine
 			webRoutes[hostName] = answer;
 		}
 
-		internal static Func<string, byte[]> Route(string url)
+		internal static Func<string, byte[]> Route(Uri address)
 		{
-			Uri uri;
-			if (!Uri.TryCreate(url.Contains("://") ? url : "http://" + url, UriKind.Absolute, out uri))
-				return null;
 			Func<string, byte[]> answer;
-			return webRoutes.TryGetValue(uri.Host, out answer) ? answer : null;
+			return webRoutes.TryGetValue(address.Host, out answer) ? answer : null;
 		}
 
 		/// <summary>The key comes up; Input.GetKeyUp sees it during the next frame.</summary>

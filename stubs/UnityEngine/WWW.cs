@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.WWW: a GET in the background. A host name that Host.RouteWeb routes to
-// a stand-in is answered by it in-process; any other address is fetched over HTTP for real. A
-// coroutine that yields it waits until it is done. text is "" and error is set on a failure;
+// a stand-in is answered by it in-process; a host under a name reserved never to resolve
+// (.example, .invalid, .test) fails as an unknown host does; any other address is fetched over
+// HTTP for real. A coroutine that yields it waits until it is done. text is "" and error is set on a failure;
 // texture is a blank Texture2D of the answered image's size (PNG), 8 x 8 for anything else.
 using System;
 using System.Net.Http;
@@ -16,8 +17,14 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			Func<string, byte[]> route = Host.Route(url);
-			download = route != null ? Task.FromResult(route(url)) : client.GetByteArrayAsync(url.Contains("://") ? url : "http://" + url);
+			Uri address = new Uri(url.Contains("://") ? url : "http://" + url);
+			Func<string, byte[]> route = Host.Route(address);
+			if (route != null)
+				download = Task.FromResult(route(url));
+			else if (address.Host.EndsWith(".example") || address.Host.EndsWith(".invalid") || address.Host.EndsWith(".test"))
+				download = Task.FromException<byte[]>(new HttpRequestException("Cannot resolve destination host: " + address.Host));
+			else
+				download = client.GetByteArrayAsync(address);
 		}
 
 		public string url { get; private set; }

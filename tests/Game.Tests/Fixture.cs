@@ -28,6 +28,9 @@ static class Fixture
 		Everyplay.Reset();
 		InAppBilling.Reset();
 		Parse.ParseCloud.Reset();
+		// What is on the device and reachable from it: Batch's native SDK and the time API.
+		BatchUnityBridge.Register();
+		TimeZoneDb.Register();
 	}
 
 	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
