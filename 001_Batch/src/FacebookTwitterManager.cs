@@ -88,6 +88,7 @@ public class FacebookTwitterManager : Singleton<FacebookTwitterManager> {
 		}
 		else if (reward == Reward.Money && !GameManager.isShared()) {
 			PlayerManager.GainMoney(moneyReward);
+			StoreScript.ShowMoney();
 			GameManager.setShared();
 		}
 	}
@@ -101,6 +102,7 @@ public class FacebookTwitterManager : Singleton<FacebookTwitterManager> {
 		}
 		else if (reward == Reward.Money && !GameManager.isTwitted()) {
 			PlayerManager.GainMoney(moneyReward);
+			StoreScript.ShowMoney();
 			GameManager.setTwitted();
 		}
 	}

@@ -88,6 +88,17 @@ public class StoreScript : MonoBehaviour {
 		index = System.Array.IndexOf(coinPackIds, productId);
 		if (index != -1) {
 			PlayerManager.GainMoney(coinPackAmounts[index]);
+			ShowMoney();
+		}
+	}
+
+	/// <summary>
+	/// Refreshes the money label, found by its tag as GameAdsHandler finds it.
+	/// </summary>
+	public static void ShowMoney() {
+		GameObject label = GameObject.FindGameObjectWithTag("GetMoney");
+		if (label && label.GetComponent<GetMoney>()) {
+			label.GetComponent<GetMoney>().UpdateMoney();
 		}
 	}
 
