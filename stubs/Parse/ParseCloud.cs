@@ -1,8 +1,9 @@
 // Stand-in for Parse.ParseCloud, the game's server: the cloud functions the game calls
 // ("createuser", "updatescore", "getscore", "getweeklist", "getbatchmessage") done in memory over
 // two tables and the message of the day.
-// Each call completes at once; an unknown function or a missing parameter faults the task, as a
-// server error would. A test clears the tables with Reset and seeds them directly.
+// Each call's task is complete when returned, and its continuation runs during the next frame
+// (CloudTask); an unknown function or a missing parameter faults the task, as a server error
+// would. A test clears the tables with Reset and seeds them directly.
 using System;
 using System.Collections;
 using System.Collections.Generic;

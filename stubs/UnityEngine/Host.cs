@@ -27,6 +27,7 @@ namespace UnityEngine
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		static readonly List<PendingDestroy> destroys = new List<PendingDestroy>();
+		static readonly List<Action> answers = new List<Action>();
 		static readonly Dictionary<int, Action> levels = new Dictionary<int, Action>();
 		static readonly Dictionary<string, Func<string, object[], object>> javaClasses = new Dictionary<string, Func<string, object[], object>>();
 		static readonly Dictionary<string, MethodInfo> messageCache = new Dictionary<string, MethodInfo>();
@@ -80,6 +81,7 @@ namespace UnityEngine
 			objects.Clear();
 			invokes.Clear();
 			destroys.Clear();
+			answers.Clear();
 			levels.Clear();
 			javaClasses.Clear();
 			pendingLoad = null;
@@ -199,7 +201,7 @@ namespace UnityEngine
 			return pendingLoad;
 		}
 
-		/// <summary>One frame: Start, FixedUpdate, Update, coroutines and Invoke, LateUpdate, OnGUI, destroys, a level load.</summary>
+		/// <summary>One frame: Start, FixedUpdate, servers' answers, Update, coroutines and Invoke, LateUpdate, OnGUI, destroys, a level load.</summary>
 		public static void Frame()
 		{
 			Time.frameCount++;
@@ -215,6 +217,7 @@ namespace UnityEngine
 				StepPhysics();
 			}
 			Time.deltaTime = delta;
+			RunAnswers();
 			SendToLive("Update");
 			RunInvokes();
 			RunCoroutines();
@@ -605,6 +608,23 @@ namespace UnityEngine
 			}
 			messageCache[key] = found;
 			return found;
+		}
+
+		/// <summary>
+		/// A stand-in server's answer reaches the game during the next frame, on the main thread,
+		/// before Update: never inside the call that asked for it.
+		/// </summary>
+		internal static void Answer(Action answer)
+		{
+			answers.Add(answer);
+		}
+
+		static void RunAnswers()
+		{
+			Action[] due = answers.ToArray();
+			answers.Clear();
+			foreach (Action answer in due)
+				answer();
 		}
 
 		internal static void ScheduleInvoke(MonoBehaviour target, string method, float time)
