@@ -408,6 +408,8 @@ public class FBTournamentManager : Singleton<FBTournamentManager>
 
     public void UpdateUserScores()
     {
+        // Every re-read score counts down again, so the last one sorts the rows anew.
+        queriesLeft = friends.Count;
         foreach (KeyValuePair<string, FBTournamentUser> item in friends)
         {
             item.Value.UpdateScore();

@@ -49,7 +49,8 @@ public class FBTournamentUser : MonoBehaviour
 
 		public	void UpdateScore ()
 		{
-				userScore = 0;
+				// -1 is the unknown score CheckScore waits on until the server answers.
+				userScore = -1;
 				_Parse_ReadScore ();
 
 				StartCoroutine (CheckScore ());
