@@ -39,6 +39,7 @@ static partial class Program
 		Console.WriteLine("Distance record: " + GameManager.GetDistanceRecord() + " m");
 
 		VisitShop();
+		VisitOnline();
 
 		// The player's way from the main menu to the start button.
 		Host.Frames(50);
@@ -69,6 +70,7 @@ static partial class Program
 		Console.WriteLine("Level 2 (race) loaded at frame " + Time.frameCount + ": minibus " + RaceLevel.Dolmuses.dolmusList[GameManager.getSelectedDriver()].name
 			+ ", money " + PlayerManager.GetMoney());
 		Race();
+		PrintTournamentScore();
 
 		Host.Quit();
 		Console.WriteLine("Quit; prefs saved to " + Host.PrefsPath);
@@ -234,6 +236,7 @@ static partial class Program
 		moneyLabel.AddComponent<GetMoney>();
 
 		BuildMenuScreens();
+		menuRoots.AddRange(BuildOnline());
 	}
 
 	// The footer, the main menu with the driver cards, track selection and the garage with the
