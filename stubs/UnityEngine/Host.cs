@@ -30,7 +30,7 @@ namespace UnityEngine
 		static readonly List<Action> answers = new List<Action>();
 		static readonly Dictionary<int, Action> levels = new Dictionary<int, Action>();
 		static readonly Dictionary<string, Func<string, object[], object>> javaClasses = new Dictionary<string, Func<string, object[], object>>();
-		static readonly Dictionary<string, MethodInfo> messageCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> messageCache = new Dictionary<(Type, string, int), MethodInfo>();
 		static AsyncOperation pendingLoad;
 		static double fixedTime;
 		static string tempPrefsPath;
@@ -370,16 +370,22 @@ namespace UnityEngine
 				go.transform.position += v * dt;
 			}
 			List<Collider> colliders = Colliders();
+			// Each collider's box and rigidbody, found once for the step.
+			var boxes = new Bounds[colliders.Count];
+			var bodies = new Rigidbody[colliders.Count];
+			for (int i = 0; i < colliders.Count; i++)
+			{
+				boxes[i] = colliders[i].bounds;
+				bodies[i] = colliders[i].attachedRigidbody;
+			}
 			var now = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null) || ReferenceEquals(ra, rb) || Physics.Ignored(a.gameObject.layer, b.gameObject.layer))
+					if ((bodies[i] == null && bodies[j] == null) || ReferenceEquals(bodies[i], bodies[j]) || !boxes[i].Intersects(boxes[j]) || Physics.Ignored(a.gameObject.layer, b.gameObject.layer))
 						continue;
-					if (a.bounds.Intersects(b.bounds))
-						now[new KeyValuePair<Collider, Collider>(a, b)] = a.isTrigger || b.isTrigger;
+					now[new KeyValuePair<Collider, Collider>(a, b)] = a.isTrigger || b.isTrigger;
 				}
 			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> pair in now)
 				Contact(pair.Key.Key, pair.Key.Value, pair.Value, contacts.ContainsKey(pair.Key) ? "Stay" : "Enter");
@@ -584,7 +590,7 @@ namespace UnityEngine
 
 		static MethodInfo FindMessage(Type type, string message, int argumentCount)
 		{
-			string key = type.FullName + ":" + message + ":" + argumentCount;
+			var key = (type, message, argumentCount);
 			MethodInfo found;
 			if (messageCache.TryGetValue(key, out found))
 				return found;
