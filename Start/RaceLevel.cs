@@ -502,6 +502,7 @@ public static class RaceLevel
 			traffic.prefabs[i] = Host.Prefab(BuildVehicle("Car" + i, false).gameObject);
 		traffic.prefabs[4] = Host.Prefab(BuildVehicle("Otobus", true).gameObject);
 		SelfDrive police = BuildVehicle("EdsPolice", false);
+		police.swearSource = swearSource;
 		traffic.edsPolice = Inactive(police.gameObject);
 		traffic.edsPoliceRenderer = police.GetComponentsInChildren<Renderer>(true)[0];
 		traffic.MAX_VEHICLE = 8;
