@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Fixture;
 
 // Jobs 23 and 24: choosing tilt or button control, and raising or lowering the steering sensitivity.
 public class ControlSettingsTests
@@ -54,13 +55,6 @@ public class ControlSettingsTests
 			tiltButton = ToggleButton(root, "TiltButton", setGyro.gameObject);
 			buttonsButton = ToggleButton(root, "ButtonsButton", setButton.gameObject);
 		});
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 
 	static SpriteRenderer SpriteChild(GameObject parent, string name)

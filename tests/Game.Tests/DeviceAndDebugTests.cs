@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Fixture;
 
 // Jobs 6, 26, 52 and 68: the intro popup, language and screen adaptation, the cross-promotion
 // panel, and the debug menu and manager.
@@ -8,13 +9,6 @@ public class DeviceAndDebugTests
 	public DeviceAndDebugTests()
 	{
 		Fixture.Restart();
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 
 	static Camera MainCamera()

@@ -71,6 +71,28 @@ static class Fixture
 		return gameManager;
 	}
 
+	/// <summary>A new object under parent (at the root when parent is null), active or not.</summary>
+	public static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		var go = new GameObject(name);
+		if (parent != null)
+			go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	public static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+	{
+		GameObject go = Child(parent, name);
+		go.transform.localPosition = localPosition;
+		return go;
+	}
+
+	public static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", was " + actual);
+	}
+
 	public static T Add<T>() where T : Component
 	{
 		T component = null;

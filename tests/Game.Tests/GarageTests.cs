@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Fixture;
 
 // Jobs 17 to 22: the jetpack, horn and vinyl on the garage's car, selecting or buying them with
 // coins, and buying horn uses.
@@ -33,14 +34,6 @@ public class GarageTests : IDisposable
 		public GetMoney money;
 		public GameObject coinPopup, hornUsePopup;
 		public TextMesh hornCount;
-	}
-
-	static GameObject Child(GameObject parent, string name, bool active = true)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.SetActive(active);
-		return go;
 	}
 
 	static GameObject[] Children(GameObject parent, string name, int count)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Fixture;
 
 // Jobs 7, 9 and 16: buttons that open and close panels, the main menu's vehicle-card swipe, and
 // entering the garage with its category tabs.
@@ -10,25 +11,11 @@ public class MenuButtonTests
 		Fixture.Restart();
 	}
 
-	static GameObject Child(GameObject parent, string name, Vector3 position = default(Vector3))
-	{
-		var go = new GameObject(name);
-		if (parent != null)
-			go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = position;
-		return go;
-	}
-
 	static GameObject Hidden(string name)
 	{
 		var go = new GameObject(name);
 		go.SetActive(false);
 		return go;
-	}
-
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", was " + actual);
 	}
 
 	[Theory]

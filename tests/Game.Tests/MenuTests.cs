@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Fixture;
 
 // Jobs 8, 10, 11 and 14: the menu chain (main menu, track selection, missile selection), its
 // show and hide, the back key, and selecting a driver and a track.
@@ -76,19 +77,6 @@ public class MenuTests
 			buyPanel.SetActive(false);
 		});
 		Host.Frame();
-	}
-
-	static GameObject Child(GameObject parent, string name, Vector3 position = default(Vector3))
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = position;
-		return go;
-	}
-
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", was " + actual);
 	}
 
 	bool FooterShows(int index)

@@ -5,6 +5,7 @@ using System.Text;
 using Parse;
 using UnityEngine;
 using Xunit;
+using static Fixture;
 
 // Jobs 55-61 and 64-67: the Facebook tournament (gate and login, clock, leaderboard, score, weekly
 // prize, invite, in-race rival), Batch's offers, the server's message and WebHandler.
@@ -30,14 +31,6 @@ public class OnlineTests : IDisposable
 
 	void ClockAnswers() => Host.RouteWeb("api.timezonedb.com", url => Encoding.UTF8.GetBytes(
 		"{\"status\":\"OK\",\"timestamp\":" + (long)(now - new DateTime(1970, 1, 1)).TotalSeconds + "}"));
-
-	static GameObject Child(GameObject parent, string name, bool active = true)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		go.SetActive(active);
-		return go;
-	}
 
 	// The tournament screen as the menu wires it: the login screen with its button, the hidden
 	// standard screen with the ranking grid, the time label, the friends-needed screen, the prizes,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static Fixture;
 
 // Jobs 13, 19, 20, 22, 48, 51, 53 and 54: the Christmas driver's tweet offer, in-app horns and
 // decals, horn uses by video, share and tweet, the coin shop, rewarded video, sharing, and pages.
@@ -18,15 +19,6 @@ public class ShopTests : IDisposable
 	public void Dispose()
 	{
 		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
-	}
-
-	static GameObject Child(GameObject parent, string name, bool active = true)
-	{
-		var go = new GameObject(name);
-		if (parent != null)
-			go.transform.parent = parent.transform;
-		go.SetActive(active);
-		return go;
 	}
 
 	// The menu: the store with two coin packs (shop ids 2 and 3), video ads, the social manager, the

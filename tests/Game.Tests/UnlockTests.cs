@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Fixture;
 
 // Jobs 12, 13 and 15: unlocking a driver or a track with coins, and the Christmas driver (driver 4).
 public class UnlockTests : System.IDisposable
@@ -25,13 +26,6 @@ public class UnlockTests : System.IDisposable
 		public Material open;
 		public AudioSource buySound;
 		public GetMoney money;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
 	}
 
 	// Sets a script's public fields by name, as the editor does from the scene file.
