@@ -41,7 +41,6 @@ namespace UnityEngine
 		}
 
 		public static int loadedLevel { get { return Host.LoadedLevel; } }
-		public static bool isLoadingLevel { get { return Host.PendingLevel >= 0; } }
 		public static bool isEditor { get { return Host.IsEditor; } }
 		public static SystemLanguage systemLanguage { get { return Host.SystemLanguage; } }
 		public static NetworkReachability internetReachability { get { return Host.InternetReachability; } }

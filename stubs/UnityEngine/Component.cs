@@ -58,7 +58,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return live; } }
 
 		/// <summary>Sends Awake, OnEnable or OnDisable where the object's state calls for it.</summary>
 		internal void UpdateState()

@@ -11,11 +11,6 @@ namespace UnityEngine
 			Host.WriteLog(Convert.ToString(message), false);
 		}
 
-		public static void LogWarning(object message)
-		{
-			Host.WriteLog("Warning: " + Convert.ToString(message), false);
-		}
-
 		public static void LogError(object message)
 		{
 			Host.WriteLog(Convert.ToString(message), true);

@@ -183,7 +183,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.keepOnLoad)
+				if (!go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.keepOnLoad && !go.isAsset)
 					DestroyNow(go);
 			LoadedLevel = index;
 			PendingLevel = -1;
@@ -357,7 +357,7 @@ namespace UnityEngine
 		/// </summary>
 		static void StepPhysics()
 		{
-			float dt = Time.fixedDeltaTime * Time.timeScale;
+			float dt = Time.fixedDeltaTime;
 			foreach (GameObject go in objects.ToArray())
 			{
 				Rigidbody body = go.GetComponent<Rigidbody>();

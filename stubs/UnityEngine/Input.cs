@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -34,7 +33,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Touch[] touches { get { return (Touch[])Host.Touches.Clone(); } }
-		public static int touchCount { get { return Host.Touches.Length; } }
 		public static Vector3 acceleration { get { return Host.Acceleration; } }
 
 		/// <summary>The axis value Host was given, else 0.</summary>

@@ -54,10 +54,5 @@ namespace UnityEngine
 		{
 			Host.ScheduleInvoke(this, methodName, time);
 		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 }

@@ -51,11 +51,6 @@ namespace UnityEngine
 			return RuntimeHelpers.GetHashCode(this);
 		}
 
-		public int GetInstanceID()
-		{
-			return RuntimeHelpers.GetHashCode(this);
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";

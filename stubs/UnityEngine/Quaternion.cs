@@ -80,7 +80,6 @@ namespace UnityEngine
 			return Normalize(q);
 		}
 
-		public static Quaternion Slerp(Quaternion from, Quaternion to, float t) { return Lerp(from, to, t); }
 
 		static Quaternion Normalize(Quaternion q)
 		{

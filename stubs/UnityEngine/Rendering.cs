@@ -25,11 +25,6 @@ namespace UnityEngine
 			vectors[propertyName] = vector;
 		}
 
-		public Vector4 GetVector(string propertyName)
-		{
-			Vector4 vector;
-			return vectors.TryGetValue(propertyName, out vector) ? vector : Vector4.zero;
-		}
 	}
 
 	/// <summary>Its enabled flag is its own, not a Behaviour's: it starts and stops no script.</summary>
