@@ -26,11 +26,6 @@ public class UIGrid : MonoBehaviour
 		Reposition();
 	}
 
-	void Start()
-	{
-		Reposition();
-	}
-
 	void Update()
 	{
 		enabled = false;
