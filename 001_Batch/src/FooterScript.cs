@@ -23,6 +23,7 @@ public class FooterScript : MonoBehaviour {
 		foreach (GameObject footerMenu in footerMenus) {
 			footerMenu.SetActive(footerMenu == menu);
 		}
+		menu.SetActive(true);
 	}
 
 	public void ActivateFooterMenuGarageSize() {
