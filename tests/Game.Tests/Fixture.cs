@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -48,10 +49,15 @@ static class Fixture
 		}
 	}
 
+	// Arrays and collections are copied, so one changed in place is put back as it first was.
 	static object Copy(object value)
 	{
 		Array array = value as Array;
-		return array != null ? array.Clone() : value;
+		if (array != null)
+			return array.Clone();
+		if (value is ICollection)
+			return Activator.CreateInstance(value.GetType(), value);
+		return value;
 	}
 
 	/// <summary>The menu scene's managers, built as level 1 holds them.</summary>
