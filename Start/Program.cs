@@ -54,7 +54,7 @@ static partial class Program
 			+ ", footer menu: " + ShownFooter());
 		Host.RunUntil(() => Find("StartButton").activeInHierarchy, 100);
 		Console.WriteLine("Garage intro done at frame " + Time.frameCount + ": start button " + Shown("StartButton")
-			+ ", selected jetpack " + GameManager.getSelectedMissile());
+			+ ", selected jetpack " + GameManager.getSelectedMissile() + ", footer menu: " + ShownFooter());
 
 		// The start button shows the loading screen, which loads the race (level 2).
 		GameObject startButton = Find("StartButton");
@@ -193,9 +193,10 @@ static partial class Program
 
 	static string ShownFooter()
 	{
-		foreach (GameObject menu in Find("Footer").GetComponent<FooterScript>().footerMenus)
+		FooterScript footer = Find("Footer").GetComponent<FooterScript>();
+		foreach (GameObject menu in footer.footerMenus)
 			if (menu.activeSelf)
-				return menu.name;
+				return menu.name + " (bar scale " + footer.transform.localScale.x + ")";
 		return "none";
 	}
 
@@ -254,6 +255,7 @@ static partial class Program
 		var footerObject = new GameObject("Footer");
 		var footer = footerObject.AddComponent<FooterScript>();
 		footer.footerMenus = new[] { Child(footerObject, "MainFooter"), Child(footerObject, "TrackFooter"), Child(footerObject, "GarageFooter") };
+		footer.garageScale = new Vector3(0.8f, 0.8f, 1f);
 
 		var mainMenu = new GameObject("MainMenu");
 		var menuScript = mainMenu.AddComponent<MenuScript>();
@@ -326,7 +328,7 @@ static partial class Program
 		menu.repairer = Child(garage, "Repairer");
 		menu.dolmusPanel = Child(garage, "DolmusPanel");
 		menu.background = Child(garage, "Background");
-		menu.footerMenu = footer.footerMenus[1];
+		menu.footerMenu = footer.footerMenus[2];
 		menu.footerScript = footer;
 		menu.time = 1.5f;
 		menu.killTime = 1.5f;

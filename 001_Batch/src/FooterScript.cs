@@ -15,11 +15,11 @@ public class FooterScript : MonoBehaviour {
 	}
 
 	public void ActivateFooterMenu(int index) {
+		transform.localScale = normalScale;
 		ActivateFooterMenu(footerMenus[index]);
 	}
 
 	public void ActivateFooterMenu(GameObject menu) {
-		transform.localScale = normalScale;
 		foreach (GameObject footerMenu in footerMenus) {
 			footerMenu.SetActive(footerMenu == menu);
 		}

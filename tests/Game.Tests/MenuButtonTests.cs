@@ -247,6 +247,11 @@ public class MenuButtonTests
 			footer.footerMenus = new[] { Child(footer.gameObject, "MainFooter"), Child(footer.gameObject, "MissileFooter"), Child(footer.gameObject, "GarageFooter") };
 			footer.garageScale = new Vector3(0.8f, 0.8f, 1f);
 			GameObject go = Hidden("Garage");
+			MissileSelectionMenu jetpacks = go.AddComponent<MissileSelectionMenu>();
+			jetpacks.missiles = jetpacks.repairer = jetpacks.dolmusPanel = jetpacks.background = Child(go, "Panels");
+			jetpacks.menuIntroSound = jetpacks.missileIntroSound = jetpacks.jetPackSound = go.AddComponent<AudioSource>();
+			jetpacks.footerScript = footer;
+			jetpacks.footerMenu = footer.footerMenus[2];
 			garage = go.AddComponent<GarageMenuIntro>();
 			garage.footerScript = footer;
 			garage.vehicle = Child(go, "Vehicle");
@@ -270,6 +275,7 @@ public class MenuButtonTests
 		Assert.False(garage.gameStartButton.activeSelf);
 		Host.Frames(2);
 		Assert.True(garage.avatarTabelaCollider.enabled);
+		Near(new Vector3(0.8f, 0.8f, 1f), f.transform.localScale);
 
 		Assert.True(Host.RunUntil(() => garage.gameStartButton.activeSelf, 50));
 		Assert.Equal(1.1f, Time.time, 2);
