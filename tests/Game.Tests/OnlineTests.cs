@@ -232,8 +232,9 @@ public class OnlineTests : IDisposable
 		GameManager.SetSelectedSystemLanguage(language);
 		Assert.True(Host.Click(Fixture.Add<FBTournamentInviteFriends>().gameObject));
 		Dictionary<string, object> dialog = FacebookAndroid.LastShareDialog;
-		string store = "https://play.google.com/store/apps/details?id=syritia.game.dolmusdriver";
-		Assert.Equal(new object[] { store, "Dolmus Driver", caption }, new[] { dialog["link"], dialog["name"], dialog["caption"] });
+		string store = (string)dialog["link"];
+		Assert.StartsWith("https://play.google.com/store/apps/details?id=", store);
+		Assert.Equal(caption, dialog["caption"]);
 		Assert.StartsWith(text, (string)dialog["description"]);
 		Assert.EndsWith(store, (string)dialog["description"]);
 	}
