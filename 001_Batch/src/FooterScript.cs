@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The footer bar: shows one footer menu at a time, by index (0 is the main menu's, 2 the
-/// garage's) or as the object itself, at the bar's normal size or at the garage size.
+/// garage's) or as the object itself. The index form also puts the bar back to its normal size;
+/// the garage sets its own size after it.
 /// </summary>
 public class FooterScript : MonoBehaviour {
 
