@@ -10,7 +10,7 @@ public class AdMobHandler : MonoBehaviour {
 
     public static  AdMobHandler instance;
     private bool isIntersReady;
-    private bool shouldShowAds;
+    private bool shouldShowAds = true;
     private string isFirstStartAfterUpdateString = "isFirstStartAfterUpdate";
     private string shouldShowAdsString = "ShouldShowAds";
 
@@ -113,7 +113,7 @@ public class AdMobHandler : MonoBehaviour {
 
     public static bool ShouldShowAds ()
 	{
-	    return instance.shouldShowAds;
+	    return instance && instance.shouldShowAds;
 	}
 
     public static void UpdateShouldShowAds ()

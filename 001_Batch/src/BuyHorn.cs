@@ -92,9 +92,7 @@ public class BuyHorn : MonoBehaviour {
         HornManager.GainHorn(PlayerManager.GetHornUsageReward(index));
         PlayerManager.setHornUnlock(index, true);
         GameManager.setSelectedHorn(index);
-        // Sets the missile click flag, not a horn one, so ClickedHorn.isClickedHornActive is left
-        // unchanged.
-        ClickedMissile.isClickedMissileActive = true;
+        ClickedHorn.isClickedHornActive = true;
     }
 
     private void _HornPurchased(int index) {
@@ -115,6 +113,6 @@ public class BuyHorn : MonoBehaviour {
         HornManager.GainHorn(PlayerManager.GetHornUsageReward(index));
         PlayerManager.setHornUnlock(index, true);
         GameManager.setSelectedHorn(index);
-        ClickedMissile.isClickedMissileActive = true;
+        ClickedHorn.isClickedHornActive = true;
     }
 }

@@ -67,7 +67,7 @@ public class ChangeCoinColor : MonoBehaviour
 			sharedCoinMaterials[1].SetVector("_echoRGBA", newColor);
 
 			
-			// Kept so OnDisable destroys the material built here rather than the asset's own.
+			// Kept so OnDestroy destroys the material built here rather than the asset's own.
 			createdMaterial = sharedCoinMaterials[1];
 		}
 	}
@@ -134,7 +134,7 @@ public class ChangeCoinColor : MonoBehaviour
 		}
 	}
 	
-	void OnDisable()
+	void OnDestroy()
 	{
 		Destroy(createdMaterial);
 		// Clearing the statics makes the next coin to wake rebuild the materials from band 0.

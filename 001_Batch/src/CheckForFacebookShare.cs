@@ -21,7 +21,7 @@ public class CheckForFacebookShare : MonoBehaviour
 			}
 			else
 			{
-				if (HornManager.IsSharedForHorn())
+				if (GameManager.isTwitted())
 				{
 					Destroy(gameObject);
 				}
@@ -31,7 +31,7 @@ public class CheckForFacebookShare : MonoBehaviour
 		{
 			if (isFacebookShare)
 			{
-				if (GameManager.isTwitted())
+				if (HornManager.IsSharedForHorn())
 				{
 					Destroy(gameObject);
 				}

@@ -26,6 +26,7 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 
 	public static TimeSpan timeLeft = TimeSpan.Zero;
 	private bool cdActive, checkedTournamentWeek;
+	private Coroutine countdown;
 
 	static string urlTimeAPI = "http://api.timezonedb.com/?zone=Europe/Istanbul&key=YOUR_TIMEZONEDB_KEY&format=json";
 
@@ -51,12 +52,13 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 		timeLeft = TimeSpan.Zero;
 		StartCoroutine(_GetTimeOnline());
 
-		// Init runs again at the end of every round, so this flag keeps only one countdown
-		// coroutine running.
-		if(!cdActive){
-			cdActive = true;
-			StartCoroutine (_TimeLeftActions ());
+		// Init runs again at the end of every round, so the countdown that ran out is replaced by
+		// one that waits for the new time.
+		if(countdown != null){
+			StopCoroutine (countdown);
 		}
+		cdActive = true;
+		countdown = StartCoroutine (_TimeLeftActions ());
 	}
 
 	IEnumerator _TimeLeftActions()
@@ -138,7 +140,8 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 			if (tournamentWeek != tournamentWeek_LastJoined) {//Tournament Refreshed.  New Week is in session.
 				Debug.Log ("New Week is Here! Controlling Last Weeks Results");
 				CryptoPlayerPrefs.SetInt (FBTournamentConstants.PPStrings.TournamentWeek_LastJoined, tournamentWeek);
-				
+				checkedTournamentWeek = false;
+				users = new List<object>();
 				StartCoroutine (CheckTournamentWeek_LastJoined ());
 				StartCoroutine (TournamnetLastWeek_GivePrize ());
 			}

@@ -52,10 +52,6 @@ public class FacebookTwitterCaller : MonoBehaviour {
 		else{
 			TwitterAndroid.showLoginDialog(false);
 		}
-		// This request runs after either branch, logged in or not.
-		Dictionary<string,string> parameters = new Dictionary<string, string>();
-		parameters.Add("status",status);
-		TwitterAndroid.performRequest("post","https://api.twitter.com/1.1/statuses/update.json",parameters);
 	}
 	
 	/// <summary>

@@ -15,8 +15,8 @@ public class GyroscopeController : ButtonControlGUI {
 	
 	public override void ButtonProperties() {
 		base.ButtonProperties();
-		// The pressed look follows the sound-fx setting, not the control mode.
-		if (!GameManager.IsSoundFxActive()) {
+		// The pressed look shows while tilt is the control mode.
+		if (GameManager.GetControlMode() == GameManager.ControlMode.cGyroscope) {
 			renderer.sprite = onPressTexture;
 			hoverTexture = onPressTexture;
 		} else {

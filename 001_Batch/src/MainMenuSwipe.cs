@@ -38,9 +38,7 @@ public class MainMenuSwipe: MonoBehaviour {
 		float ipad = 4.0f/3.0f;
 		float iphone = 16.0f/9.0f;
 
-		// The ratio uses the fixed 960 width, so 4:3 matches only at a height of 720 and 16:9 only
-		// at 540.
-		float aRatio = screenWidth / Screen.height;
+		float aRatio = (float)Screen.width / Screen.height;
 		if(Mathf.Abs(aRatio - ipad) < 0.01f){ //iPad
 			imgAspectRatioCoeff = 1.666f;
             vehAspectRatioCoeff = 0.8f;

@@ -49,9 +49,8 @@ public class AdsAndVideoTests : IDisposable
 
 		gameOver.SetActive(true);
 		Assert.Equal("Showing Interstital Ad", LastLog());
-		// The handler's OnEnable ran before Start turned ads on, so it never subscribed to the
-		// dismissal: no new interstitial is requested.
-		Assert.False(AdMobAndroid.InterstitialReady);
+		// The dismissal asks for the next interstitial at once.
+		Assert.True(AdMobAndroid.InterstitialReady);
 	}
 
 	// Ad removal is not implemented: the handler turns a saved "no ads" flag back on.
@@ -78,9 +77,10 @@ public class AdsAndVideoTests : IDisposable
 	{
 		AdmobShowBanner banner = null;
 		GameObject menu = null, race = null;
+		// The banner starts before the handler has.
 		Host.Build(() => {
-			new GameObject("AdMob").AddComponent<AdMobHandler>();
 			banner = new GameObject("Banner").AddComponent<AdmobShowBanner>();
+			new GameObject("AdMob").AddComponent<AdMobHandler>();
 		});
 		Host.Frame();
 		Host.Build(() => {

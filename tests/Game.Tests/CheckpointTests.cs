@@ -180,6 +180,24 @@ public class CheckpointTests : IDisposable
 		Assert.True(Vector3.Distance(edge, slot.transform.position) < distance * 0.9f);
 	}
 
+	// Coins share their tint materials: one switched off leaves the others theirs.
+	[Fact]
+	public void ACoinSwitchedOffLeavesTheSharedCoinMaterials()
+	{
+		var coins = new Renderer[2];
+		Host.Build(() => {
+			new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			for (int i = 0; i < 2; i++)
+			{
+				(coins[i] = Fixture.Child(null, "Coin", new Vector3(0f, 0f, 1300f)).AddComponent<Renderer>()).sharedMaterial = new Material();
+				coins[i].gameObject.AddComponent<ChangeCoinColor>();
+			}
+		});
+		coins[0].gameObject.SetActive(false);
+		Host.Frame();
+		Assert.True(coins[1].sharedMaterial != null);
+	}
+
 	[Fact]
 	public void ACoinIsTakenOnceAndAFullReserveClosesTheRoadCoins()
 	{

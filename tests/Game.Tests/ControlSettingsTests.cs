@@ -143,6 +143,8 @@ public class ControlSettingsTests
 			gyro.buttonIcon = SpriteChild(root, "ButtonIcon");
 			gyro.buttonTexture = buttonsUnpicked;
 		});
+		Host.Frame();
+		Assert.Same(normal, gyro.renderer.sprite);
 
 		Assert.True(Host.Click(gyro.gameObject));
 		Host.Frame();
@@ -151,7 +153,7 @@ public class ControlSettingsTests
 		Assert.Equal(0, PlayerPrefs.GetInt("controlModeString"));
 		Assert.Same(gyroPicked, gyro.gyroscopeIcon.sprite);
 		Assert.Same(buttonsUnpicked, gyro.buttonIcon.sprite);
-		// Its pressed look follows the sound-fx setting (off here), not the control mode.
+		// Its pressed look follows the control mode, whatever the sound-fx setting (off here).
 		Assert.Same(pressed, gyro.renderer.sprite);
 	}
 

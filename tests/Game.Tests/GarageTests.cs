@@ -489,6 +489,9 @@ public class GarageTests : IDisposable
 		Popup_Horn popup = shop.popup.GetComponent<Popup_Horn>();
 
 		Buy(g, shop, 300000);
+		// The buy object switched on again without a new click charges nothing.
+		shop.buy.SetActive(true);
+		Assert.Equal(300000, PlayerManager.GetMoney());
 
 		Assert.Equal(4, Shown(popup.horns));
 		Assert.Equal("+35", popup.rewardAmountLabel.text);

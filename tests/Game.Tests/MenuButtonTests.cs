@@ -169,11 +169,12 @@ public class MenuButtonTests
 		Assert.True(doomed == null);
 	}
 
-	// Main-menu cards on a 1280x720 screen: the 4:3 layout (960 px wide), cards of a 400x300 base
-	// image, so the swipe area is 240 px wide from x 210 right of the screen's centre.
+	// Main-menu cards on a 1024x768 screen: the 4:3 layout (960 px wide), cards of a 400x300 base
+	// image, so the swipe area is 240 px wide from x 210 right of the layout's centre.
 	static MainMenuSwipe Cards()
 	{
 		MainMenuSwipe swipe = null;
+		(Host.ScreenWidth, Host.ScreenHeight) = (1024, 768);
 		Host.Build(() => {
 			GameObject go = new GameObject("VehicleCards");
 			go.AddComponent<GUITexture>().texture = new Texture2D(400, 300);

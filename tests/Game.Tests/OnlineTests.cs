@@ -147,6 +147,33 @@ public class OnlineTests : IDisposable
 		Assert.Equal((2 * 24 + 12) * 3600 - 2, FBTournamentTimeManager.GetTournamentTimeLeftInSeconds());
 	}
 
+	// At the round's end the label has the clock read again; the countdown waits for the answer,
+	// and the new week is checked once, with the ended week's ranking: second in week 2 pays
+	// 65000, fourth in week 3 nothing.
+	[Fact]
+	public void AtTheRoundsEndTheClockIsReadAgainOnceAndTheEndedWeekIsRanked()
+	{
+		now = new DateTime(2015, 1, 29, 23, 59, 40);
+		CryptoPlayerPrefs.SetInt("TournamentWeekLastJoinedString", 2);
+		ParseCloud.Scores[(Facebook.Me.id, 2)] = 700;
+		for (int i = 0; i < 3; i++)
+			ParseCloud.Scores[("10" + i, 2)] = 900 - 400 * i;
+		BuildTournament();
+		LogIn(500, 400, 350);
+		Assert.True(Host.RunUntil(() => manager.prizePopUp.activeSelf, 600));
+		int money = PlayerManager.GetMoney();
+		Host.RouteWeb("api.timezonedb.com", url => null);
+		now = now.AddMinutes(1);
+		Assert.True(Host.RunUntil(() => timeLabel.text == "Calculating Time Left..", 1000));
+		Host.Frames(200);
+		Assert.Equal(TimeSpan.Zero, FBTournamentTimeManager.timeLeft);
+		ClockAnswers();
+		Assert.True(Host.RunUntil(() => FBTournamentTimeManager.GetTournamentWeek() == 4, 60));
+		Host.Frames(200);
+		Assert.Equal(2, Host.Logs.Count(log => log.StartsWith("New Week is Here!")));
+		Assert.Equal(money, PlayerManager.GetMoney());
+	}
+
 	[Fact]
 	public void TheLeaderboardRanksEveryFriendWithTheServersScore()
 	{

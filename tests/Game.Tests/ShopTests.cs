@@ -97,7 +97,9 @@ public class ShopTests : IDisposable
 
 		popup.SetActive(true);
 		Assert.Equal(info, popup.GetComponent<BuyAbiPopUp>().tweetInfoLabel.text);
-		Assert.True(Host.Click(popup.transform.Find("Tweet").gameObject));
+		// The first tap signs in through the login dialog, the second tweets.
+		for (int tap = 0; tap < 2; tap++)
+			Assert.True(Host.Click(popup.transform.Find("Tweet").gameObject));
 
 		Assert.Equal(opens, TwitterAndroid.isLoggedIn());
 		Assert.Equal(opens, PlayerManager.isDriver4Open());
@@ -208,12 +210,12 @@ public class ShopTests : IDisposable
 		Assert.Equal(money.ToString("0,000"), moneyLabel.guiText.text);
 	}
 
-	// isForCoin and isFacebookShare pick the claim a button checks: the coin share, the horn share,
-	// the coin tweet or the horn tweet.
+	// isForCoin and isFacebookShare pick the claim a button checks: the coin share, the coin tweet,
+	// the horn share or the horn tweet.
 	[Theory]
 	[InlineData("isShared", 0)]
-	[InlineData("SharedForHorn", 1)]
-	[InlineData("isTwitted", 2)]
+	[InlineData("isTwitted", 1)]
+	[InlineData("SharedForHorn", 2)]
 	[InlineData("TweetedForHorn", 3)]
 	public void AClaimedOfferLosesItsButtonAndTheOthersStay(string claim, int removed)
 	{
@@ -276,8 +278,9 @@ public class ShopTests : IDisposable
 
 		Assert.Equal(5, Host.Logs.FindAll(line => line == "Show Facebook Share Dialog").Count);
 		Assert.Equal("https://example.org/minibus", FacebookAndroid.LastShareDialog["link"]);
-		// The first tweet signs in through the login dialog, then posts.
-		Assert.Equal("Racing my minibus!", ((Dictionary<string, object>)posted[0])["status"]);
+		// The first tweet only signs in through the login dialog; each later one posts once.
+		Assert.Equal(3, posted.Count);
+		Assert.Equal("Racing my minibus!", ((Dictionary<string, object>)posted[0])["text"]);
 		Assert.Equal(75000 + 2 * 2500, PlayerManager.GetMoney());
 		Assert.Equal("80,000", moneyLabel.guiText.text);
 		Assert.Equal(15 + 2 * 10, PlayerPrefs.GetInt("HornAmount"));

@@ -340,6 +340,8 @@ public class UnlockTests : System.IDisposable
 		Abi abi = BuildAbi();
 		abi.buyAbi.ActivateTweetBuy(30);
 
+		// The first tap signs in, the second tweets.
+		ClickBuy(abi, BuyAbi.BuyMethods.Tweet);
 		ClickBuy(abi, BuyAbi.BuyMethods.Tweet);
 
 		AssertAbiOpen(abi);
@@ -351,6 +353,7 @@ public class UnlockTests : System.IDisposable
 	{
 		Abi abi = BuildAbi();
 
+		Singleton<FacebookTwitterManager>.Instance.TweetForMoney();
 		Singleton<FacebookTwitterManager>.Instance.TweetForMoney();
 
 		Assert.Equal(75000 + 1000, PlayerManager.GetMoney());
