@@ -34,8 +34,8 @@ public class DebugManager : MonoBehaviour
     {
         // FPS calculation
         timeleftFPS -= Time.deltaTime;
-        // Dividing timeScale by deltaTime makes a paused game read as zero.
-        aggregatedFPSRate += Time.timeScale / Time.deltaTime;
+        // Dividing timeScale by deltaTime gives the real rate; a paused frame reads as zero.
+        aggregatedFPSRate += Time.deltaTime > 0f ? Time.timeScale / Time.deltaTime : 0f;
         framesInInvertal++;
 
         //  If period is complete, compute current cps.

@@ -39,9 +39,10 @@ public class EveryplayPrizeHandler : MonoBehaviour
 	
 	void _UpdateCompleteEvent(int videoID)
 	{
-		// Any upload completion pays while the offer is ShareVideo.
+		// The first upload completion pays while the offer is ShareVideo, and ends the offer.
 		if (showAd == adType.ShareVideo)
 		{
+			showAd = adType.NaN;
 			PlayerManager.GainMoney(prizeAmount);
 			moneyScript.UpdateMoney();
 			prizePanel.SetActive(false);

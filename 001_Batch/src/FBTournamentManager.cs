@@ -132,6 +132,7 @@ public class FBTournamentManager : Singleton<FBTournamentManager>
 
     private void _FBLoginTimeout()
     {
+        FBLoginActive = false;
         shade.SetActive(false);
     }
 

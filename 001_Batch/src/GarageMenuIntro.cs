@@ -39,7 +39,7 @@ public class GarageMenuIntro : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		avatarDriverCollider.enabled = false;
+		avatarTabelaCollider.enabled = false;
 		// The tabela collider turns on only after 1 second.
 		Invoke("_EnableTabelaCollider",1f);
 		

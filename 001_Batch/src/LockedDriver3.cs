@@ -39,7 +39,7 @@ public class LockedDriver3 : MonoBehaviour
 	{
 		// The comparison is strict: with money exactly equal to the cost the active yes button
 		// stays hidden.
-		if(PlayerManager.GetMoney() > PlayerManager.GetDriver2Cost())
+		if(PlayerManager.GetMoney() > PlayerManager.GetDriver3Cost())
         {
             if(yesButton != null)
             {

@@ -426,7 +426,7 @@ public class PassangerController : MonoBehaviour {
 
                         checkpointText.localPosition = coinRezerveDown.localPosition + checkpointTextPositionToCoinsRezerveY * Vector3.up;
 
-                        coinReserveCurrentPosition = moneyHolder.position;
+                        coinReserveCurrentPosition = moneyHolder.localPosition;
                         coinReserveCurrentPosition.y = moneyPositionY;
                         moneyHolder.localPosition = coinReserveCurrentPosition;
 
@@ -443,8 +443,8 @@ public class PassangerController : MonoBehaviour {
 
                     int fc = Mathf.CeilToInt(time2/delay);
 
-                    if(fc > maxCoinReserve) {
-                        fc = maxCoinReserve;
+                    if(fc > flushingCoins) {
+                        fc = flushingCoins;
                     }
                     
                     // Only the newest launched coin gets its start time, and only once per index

@@ -182,11 +182,7 @@ public class PlayerManager : MonoBehaviour
 		
 	}
 
-	/// <summary>
-	/// Unity runs this message only with a void or IEnumerator return; as IEnumerable it is not
-	/// started, so this Save does not run on pause.
-	/// </summary>
-	IEnumerable OnApplicationPause(bool paused)
+	IEnumerator OnApplicationPause(bool paused)
 	{
 		if(paused == true)
 		{

@@ -703,7 +703,7 @@ public class SimpleCarController : MonoBehaviour {
 
 			// collPos is moved onto the inner edge of the border collider: by half its width
 			// toward x = 0, whichever side of the road it is on.
-			collPos = coll.bounds.center + coll.transform.position;
+			collPos = coll.bounds.center;
 			if(collPos.x>0){
 				collPos.x-=coll.bounds.size.x*0.5f;
 			}else{

@@ -74,12 +74,12 @@ public class SkidmarkCS : MonoBehaviour
 			curr.posr = curr.pos - newDir *markWidth*0.5f;
 			curr.tangent = new Vector4(newDir.x, newDir.y, newDir.z, 1.0f); 
 			// The first section of a strip had no direction when it was added, so it takes this
-			// section's tangent and edges.
+			// section's tangent, and its edges are set across it.
 			if ( lastSkid.lastIndex == -1 )
 			{
 				lastSkid.tangent = curr.tangent;
-				lastSkid.posl = (curr.pos + newDir *markWidth*0.5f);
-				lastSkid.posr = (curr.pos - newDir *markWidth*0.5f);
+				lastSkid.posl = (lastSkid.pos + newDir *markWidth*0.5f);
+				lastSkid.posr = (lastSkid.pos - newDir *markWidth*0.5f);
 			}
 			
 		}

@@ -155,9 +155,9 @@ public class TrafficManager : MonoBehaviour {
 			}
 		}
 		
-		// The first two vehicles spawned on a bus road are remembered so RemovePassedCars can give
+		// The first two buses spawned on a bus road are remembered so RemovePassedCars can give
 		// them a longer removal distance.
-		if(roads[currentGeneratingRoad].isMetrobus){
+		if(roads[currentGeneratingRoad].isMetrobus && (wayId == 3 || wayId == 7)){
 			if(metrobus1 == null){
 				metrobus1 = obj;
 			}

@@ -149,7 +149,7 @@ public class TrafficManagerScene3 : MonoBehaviour {
 			newVehicle = Spawner.Spawn (prefabs [currentCarCreationIndex], position, rotation);
 		
 		// The first two metrobuses are remembered so removal can give them a longer distance.
-		if (roads [currentGeneratingRoad].isMetrobus) {
+		if (roads [currentGeneratingRoad].isMetrobus && (wayId == 3 || wayId == 7)) {
 			if (metrobus1 == null)
 				metrobus1 = newVehicle;
 			else if (metrobus2 == null)

@@ -224,6 +224,11 @@ public class CheckpointTests : IDisposable
 		SimpleCarController bus = RaceTests.Race();
 		Assert.True(Host.RunUntil(() => RaceLevel.Passengers.NumOfCoins() == 2, 200));
 		Assert.Equal("75000", RaceLevel.MoneyLabel.text);
+		// The HUD away from the origin; the icons not held stay where they are through the flush.
+		Transform holder = RaceLevel.Passengers.moneyHolder;
+		holder.parent.position = new Vector3(10f, 0f, 0f);
+		Transform[] idle = Array.FindAll(RaceLevel.Passengers.coinList, icon => !icon.gameObject.activeSelf);
+		Vector3[] idleAt = Array.ConvertAll(idle, icon => icon.localPosition);
 
 		PassCheckpoint(bus);
 		Assert.Equal(0, RaceLevel.Passengers.NumOfCoins());
@@ -236,6 +241,10 @@ public class CheckpointTests : IDisposable
 		Assert.Equal("75071", RaceLevel.MoneyLabel.text);
 		Host.Frames(8);
 		Assert.Equal("75600", RaceLevel.MoneyLabel.text);
+		Host.Frames(50);
+		Assert.Equal(0f, holder.localPosition.x);
+		for (int i = 0; i < idle.Length; i++)
+			Assert.True(idle[i].gameObject.activeSelf || idle[i].localPosition == idleAt[i], idle[i].name);
 	}
 
 	[Fact]

@@ -260,7 +260,6 @@ public class MenuButtonTests
 			garage.gameStartButton = Child(go, "StartButton");
 			garage.avatarDriverCollider = new GameObject("Avatar").AddComponent<BoxCollider>();
 			garage.avatarTabelaCollider = new GameObject("Tabela").AddComponent<BoxCollider>();
-			garage.avatarTabelaCollider.enabled = false;
 		});
 
 		garage.gameObject.SetActive(true);
@@ -268,7 +267,7 @@ public class MenuButtonTests
 		FooterScript f = garage.footerScript;
 		Assert.True(f.footerMenus[2].activeSelf && !f.footerMenus[0].activeSelf && !f.footerMenus[1].activeSelf);
 		Near(new Vector3(0.8f, 0.8f, 1f), f.transform.localScale);
-		Assert.False(garage.avatarDriverCollider.enabled);
+		Assert.True(garage.avatarDriverCollider.enabled);
 		Near(new Vector3(20, 0, 0), garage.vehicle.transform.localPosition);
 		Near(new Vector3(2, -15, 0), garage.usta.transform.localPosition);
 		Host.Frames(49);

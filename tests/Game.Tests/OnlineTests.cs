@@ -174,6 +174,22 @@ public class OnlineTests : IDisposable
 		Assert.Equal(money, PlayerManager.GetMoney());
 	}
 
+	// A login dialog closed with no answer: 7 s later the shade goes and login can be tapped again.
+	[Fact]
+	public void AnUnansweredLoginCanBeTriedAgain()
+	{
+		BuildTournament();
+		Host.InternetReachability = Online;
+		Assert.True(Host.RunUntil(() => FBTournamentManager.tournamentActive, 120));
+		manager.enabled = false;
+		Assert.True(Host.Click(login));
+		manager.enabled = true;
+		Host.Frames(400);
+		Assert.False(shade.activeSelf || screens.StandartScreen.activeSelf);
+		Assert.True(Host.Click(login));
+		Assert.True(screens.StandartScreen.activeSelf);
+	}
+
 	[Fact]
 	public void TheLeaderboardRanksEveryFriendWithTheServersScore()
 	{

@@ -38,6 +38,16 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void PausingTheAppSavesTheProgress()
+	{
+		Fixture.Add<PlayerManager>();
+		PlayerManager.SetMoney(1234);
+		Host.Pause(true);
+		Host.Frame();
+		Assert.Contains("1234", System.IO.File.ReadAllText(Host.PrefsPath));
+	}
+
+	[Fact]
 	public void SavedProgressAndSettingsAreReadBack()
 	{
 		PlayerPrefs.SetInt("Money", 1234);
