@@ -121,6 +121,7 @@ public class GameManager : MonoBehaviour {
 	/* APP OPEN COUNTER */
 
 	public static int PlayerApplicationOpenCount = 0;
+	private bool countsOpens;
 	public const string PlayerApplicationOpenCountString = "PlayerApplicationOpenCountString";
 
 	/* Language Selection */
@@ -150,6 +151,7 @@ public class GameManager : MonoBehaviour {
 			// The flag is set before DontDestroyOnLoad so that a manager in a reloaded scene sees
 			// it in its own Awake and removes itself.
 			created = true;
+			countsOpens = true;
 			DontDestroyOnLoad(gameObject);
 			FirstOpenningDateTrack();
 
@@ -161,10 +163,12 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The open count goes up when this object is disabled, not when the app starts, so a run that
-	/// never reaches OnDisable is not counted.
+	/// The open count goes up when the first manager is disabled, not when the app starts, so a run
+	/// that never reaches OnDisable is not counted, nor is a copy that removes itself.
 	/// </summary>
 	void OnDisable(){
+		if(!countsOpens)
+			return;
 		SetPlayerApplicationOpenCount(PlayerApplicationOpenCount + 1);
 		PlayerPrefs.Save();
 		Debug.Log("Game Closed " + PlayerApplicationOpenCount);

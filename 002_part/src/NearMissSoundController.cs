@@ -39,6 +39,8 @@ public class NearMissSoundController : MonoBehaviour {
 		int carIndex = 0;
 		int otobusIndex = 0;
 		for(int i = 0; i < sounds.Length; i ++){
+			// Every slot starts normal, so its pitch starts low.
+			ChangePitch(sounds[i], false);
 			if(sounds[i].name.StartsWith("Car")){
 				carNearMiss[carIndex ++] = sounds[i];
 			}

@@ -20,6 +20,7 @@ public class SelfDrive : MonoBehaviour
 
     private float originalThrottle;
     private float originalTopSpeed;
+    private RigidbodyConstraints originalConstraints;
 
     public bool displayVelocity;
     private Vector3 halfVelocity;
@@ -88,6 +89,7 @@ public class SelfDrive : MonoBehaviour
     {
         originalThrottle = throttle;
         originalTopSpeed = topSpeed;
+        originalConstraints = rigidbody.constraints;
     }
 
 	/// <summary>
@@ -98,6 +100,7 @@ public class SelfDrive : MonoBehaviour
 	{
         throttle = originalThrottle;
         topSpeed = originalTopSpeed;
+        rigidbody.constraints = originalConstraints;
 
         tempGameObjects = new GameObject();
         isMetrobusEnterExit = false;
@@ -412,6 +415,16 @@ public class SelfDrive : MonoBehaviour
                         roads[i].roadTransform.position = road.roadTransform.position;
 
                         roads[i].waypoints = (Transform[][])road.waypoints.Clone();
+
+                        if (road.isNoEDSCarZoneStart || road.isNoEDSCarZoneEnd)
+                        {
+                            edsEnterExitPositionZ = road.roadTransform.position.z;
+                        }
+
+                        if (road.isNoEDSCarZoneEnd)
+                        {
+                            edsEnterExitPositionZ += roadLength;
+                        }
                     }
                 }
 

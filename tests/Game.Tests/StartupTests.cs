@@ -47,6 +47,7 @@ public class StartupTests
 		Assert.True(secondSplash == null);
 		Assert.True(firstSplash == null);
 		Assert.Equal(1, PlayerPrefs.GetInt(GameManager.openningCounterString));
+		Assert.Equal(0, GameManager.GetPlayerApplicationOpenCount());
 	}
 
 	[Fact]

@@ -115,7 +115,12 @@ public class TrafficTests : IDisposable
 	[Fact]
 	public void TrafficSteersToItsLaneAnswersTheHornAndSwearsWhenHit()
 	{
-		Race();
+		// Traffic prefabs kept at their height.
+		Race(() => {
+			RaceLevel.Build();
+			foreach (GameObject prefab in Object.FindObjectOfType<TrafficManager>().prefabs)
+				prefab.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
+		});
 		SelfDrive oncoming = NextCar(c => c.reverse), car = NextCar(c => !c.reverse);
 		// A metre left of its lane, half a waypoint gap (24) before the next waypoint.
 		Vector3 next = road.displayingRoads[2].waypoints[car.wayLine][0].position;
@@ -139,6 +144,9 @@ public class TrafficTests : IDisposable
 		RaceLevel.PopUp.transform.Find("ContinueRace").gameObject.SetActive(true);
 		Host.Frame();
 		Assert.False(car.gameObject.activeSelf);
+		// Taken from the pool again, it is kept at its height as its prefab is.
+		car.gameObject.SetActive(true);
+		Assert.Equal(RigidbodyConstraints.FreezePositionY, car.rigidbody.constraints);
 	}
 
 	[Theory]
