@@ -16,10 +16,9 @@ public class BillBoardManager : MonoBehaviour {
 	public int billBoardGenerationChance;
 	public int roadSignGenerationChance;
 	
-	void OnEnable () 
+	void Awake () 
 	{
-		// The pools are refilled from the lists on each enable without clearing, so enabling twice
-		// lists each object twice.
+		// The pools are filled from the lists once.
 		foreach(GameObject go in billboardList)
 		{
 			billBoardArray.Add(go);

@@ -67,7 +67,7 @@ public class ButtonControlGUI : MonoBehaviour {
             // Builds a path of at most the button and two ancestors, e.g. "Shop -> Panel -> Buy",
             // stopping early at the scene root.
             string buttonName = gameObject.name;
-            GameObject objectIns = gameObject.transform.parent.gameObject;
+            GameObject objectIns = gameObject.transform.parent ? gameObject.transform.parent.gameObject : null;
             for(int i = 0; i < 2; i++) {
                 if(objectIns) {
                     buttonName = objectIns.name + " -> " + buttonName;

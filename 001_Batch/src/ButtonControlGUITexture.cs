@@ -67,10 +67,9 @@ public class ButtonControlGUITexture : MonoBehaviour {
             
             FlurryCaller.FlurryLogEventWithParameters(GameManager.pressedButtonEvent, articleParams);
 
-            // Logged name holds the button plus up to two ancestors joined by " -> "; a button
-            // with no parent throws on the lookup above.
+            // Logged name holds the button plus up to two ancestors joined by " -> ".
             string buttonName = gameObject.name;
-            GameObject objectIns = gameObject.transform.parent.gameObject;
+            GameObject objectIns = gameObject.transform.parent ? gameObject.transform.parent.gameObject : null;
             for(int i = 0; i < 2; i++) {
                 if(objectIns) {
                     buttonName = objectIns.name + " -> " + buttonName;

@@ -125,7 +125,7 @@ public class CoinHandler : MonoBehaviour {
 	private void Move(){
 		// Target is just off the right edge at 60 percent height, 25 units in front of the camera.
 		Vector3 dest = Camera.main.ScreenToWorldPoint(rightOfScreen);
-		if(Mathf.Abs(transform.position.magnitude - dest.magnitude) > moveThreshold){
+		if(Vector3.Distance(transform.position, dest) > moveThreshold){
 			transform.position = Vector3.Lerp(transform.position, dest, Time.deltaTime * 10.0f);			
 		}
 		else{

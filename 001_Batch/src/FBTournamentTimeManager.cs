@@ -26,7 +26,7 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 
 	public static TimeSpan timeLeft = TimeSpan.Zero;
 	private bool cdActive, checkedTournamentWeek;
-	private Coroutine countdown;
+	private Coroutine countdown, fetch;
 
 	static string urlTimeAPI = "http://api.timezonedb.com/?zone=Europe/Istanbul&key=YOUR_TIMEZONEDB_KEY&format=json";
 
@@ -40,8 +40,8 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 
 	void OnDisable(){
 		cdActive = false;
-		StopCoroutine(_GetTimeOnline());
-		StopCoroutine(_TimeLeftActions());
+		StopCoroutine(fetch);
+		StopCoroutine(countdown);
 	}
 
 	public void Init(){
@@ -50,7 +50,7 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 		// Zero makes the label show "calculating" and holds the countdown until the new time
 		// arrives.
 		timeLeft = TimeSpan.Zero;
-		StartCoroutine(_GetTimeOnline());
+		fetch = StartCoroutine(_GetTimeOnline());
 
 		// Init runs again at the end of every round, so the countdown that ran out is replaced by
 		// one that waits for the new time.
@@ -92,7 +92,7 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 				if(request.text != string.Empty){
 					Dictionary<string, object> timeJson = Json.Deserialize(request.text) as Dictionary<string, object>;
 
-					if(timeJson["status"].ToString() == "OK"){
+					if(timeJson != null && timeJson["status"].ToString() == "OK"){
 						Debug.Log("<color=green>Time Updated</color>");
 
 						timeUpdated = true;
@@ -179,18 +179,19 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 				weekList.Add("week", tournamentWeek_LastJoined);
 				weekList.Add("ids", FBTournamentManager.fb_ids);
 				
-				// With fewer than four ids, no week list is requested.
+				// With fewer than four ids, no week list is requested, and there is no prize.
 				if(FBTournamentManager.fb_ids.Count < 4){
+					checkedTournamentWeek = true;
 					yield return true;
 					break;
 				}
 				
 				ParseCloud.CallFunctionAsync<object> ("getweeklist", weekList).ContinueWith (t => {
-					if (t.Result.GetType() == typeof(List<object>)){
+					if (!t.IsFaulted && t.Result is List<object>){
 						Debug.Log("Get Week List Result is List of Objects");
 						users = t.Result as List<object>;
 					}
-					else if(Convert.ToInt32(t.Result) == 0){
+					else if(!t.IsFaulted && Convert.ToInt32(t.Result) == 0){
 						Debug.Log("Get Week List Result is 0");
 					}
 					else{
@@ -207,6 +208,10 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 				yield return new WaitForSeconds(tryNo);
 				tryNo++;
 			}
+		}
+		// No ids came in ten tries: there is no prize to look for.
+		if(tryNo == 10){
+			checkedTournamentWeek = true;
 		}
 		yield return false;
 	}

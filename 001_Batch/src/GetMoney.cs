@@ -17,15 +17,15 @@ public class GetMoney : MonoBehaviour {
 	
 	public void UpdateMoney() {
 		if(moneyText) {
-			// "0,000" pads with zeros, so only values above 1000 use it; 1500 shows "1,500" and
+			// "0,000" pads with zeros, so only values from 1000 up use it; 1500 shows "1,500" and
 			// 999 stays "999".
-			if(PlayerManager.GetMoney() > 1000)
+			if(PlayerManager.GetMoney() >= 1000)
 				moneyText.text = PlayerManager.GetMoney().ToString("0,000");
 			else
 				moneyText.text = PlayerManager.GetMoney().ToString();
 		}
 		else {
-			if(PlayerManager.GetMoney() > 1000)
+			if(PlayerManager.GetMoney() >= 1000)
 				moneyLabel.text = PlayerManager.GetMoney().ToString("0,000");
 			else
 				moneyLabel.text = PlayerManager.GetMoney().ToString();

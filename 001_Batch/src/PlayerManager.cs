@@ -163,6 +163,7 @@ public class PlayerManager : MonoBehaviour
 		setTrack2Open(startingTrack2Lock);
 		setIsFirstLaunch(startingFistLaunch);
 		SetCoinRecord(startingCoinRecord);
+		SetDistanceRecord(startingDistanceRecord);
 		SetPlayerApplicationOpenCount(startingPlayerApplicationOpenCount);
 		
 		Debug.Log("Player Prefs reset");

@@ -57,7 +57,7 @@ public class WebHandler : MonoBehaviour
 
 	IEnumerator _WaitForTwitterString () 
 	{
-        string url = "www.syritia.example/dolmustweets/index.php";
+        string url = "http://www.syritia.example/dolmustweets/index.php";
         WWW www = new WWW(url);
 
         // Wait for download to complete

@@ -22,9 +22,9 @@ public class MoneyTests
 	}
 
 	[Theory]
-	[InlineData(1500, "1,500")]
-	[InlineData(1000, "1000")]
-	public void MoneyLabelGroupsThousandsAboveOneThousand(int money, string shown)
+	[InlineData(1000, "1,000")]
+	[InlineData(999, "999")]
+	public void MoneyLabelGroupsThousandsFromOneThousand(int money, string shown)
 	{
 		PlayerManager.SetMoney(money);
 		GetMoney label = null;
