@@ -265,6 +265,9 @@ public class OnlineTests : IDisposable
 		Assert.Equal(Enumerable.Range(0, 4).Select(i => i == image), manager.prizeImages.Select(i => i.activeSelf));
 		Assert.Equal(driverOpen || rank == 0, PlayerManager.isDriver4Open());
 		Assert.Equal(driverOpen || rank == 0, screens.prize1.activeSelf && !screens.prizeabi.activeSelf);
+		// The prize has the rows read this week's scores again.
+		Host.Frames(150);
+		Assert.Equal(new[] { "300", "30", "20", "10" }, Rows().Select(r => r.userScoreLabel.text));
 	}
 
 	[Theory]
