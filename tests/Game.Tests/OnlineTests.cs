@@ -74,12 +74,18 @@ public class OnlineTests : IDisposable
 		Host.Frame();
 	}
 
-	// Online: the clock is read and the gate opens; the account's friends and this week's scores
-	// (the player's 300) are on the server; a tap on login, then the ranking's wait.
-	void LogIn(params int[] friendScores)
+	// Online: the clock is read and the gate opens.
+	static void OpenGate()
 	{
 		Host.InternetReachability = Online;
 		Assert.True(Host.RunUntil(() => FBTournamentManager.tournamentActive, 120));
+	}
+
+	// The gate opens; the account's friends and this week's scores (the player's 300) are on the
+	// server; a tap on login, then the ranking's wait.
+	void LogIn(params int[] friendScores)
+	{
+		OpenGate();
 		int week = FBTournamentTimeManager.GetTournamentWeek();
 		ParseCloud.Scores[(Facebook.Me.id, week)] = 300;
 		for (int i = 0; i < friendScores.Length; i++)
@@ -179,8 +185,7 @@ public class OnlineTests : IDisposable
 	public void AnUnansweredLoginCanBeTriedAgain()
 	{
 		BuildTournament();
-		Host.InternetReachability = Online;
-		Assert.True(Host.RunUntil(() => FBTournamentManager.tournamentActive, 120));
+		OpenGate();
 		manager.enabled = false;
 		Assert.True(Host.Click(login));
 		manager.enabled = true;
