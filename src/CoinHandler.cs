@@ -18,7 +18,7 @@ public class CoinHandler : MonoBehaviour {
 	private Transform attachedCoin;	
 	private Vector3 startingPosition;
 	public CheckpointController checkPointController;
-	private float coinSpawnTreshold = 80.0f;
+	private float coinSpawnThreshold = 80.0f;
 	private int spawnChance = 100;
 	private bool isBeginning = false;
 	private void Awake(){
@@ -34,7 +34,7 @@ public class CoinHandler : MonoBehaviour {
 		transform.localPosition = startingPosition;
 		if(isBeginning == false){
 			// Slots within 80 units of the next checkpoint get no coin.
-			if(Mathf.Abs(this.transform.position.z - checkPointController.nextCheckPoint.transform.position.z) > coinSpawnTreshold){
+			if(Mathf.Abs(this.transform.position.z - checkPointController.nextCheckPoint.transform.position.z) > coinSpawnThreshold){
 				if(Random.Range(0,100) < spawnChance){
 					// id is -1 when the pool is empty; the collider stays off so an empty slot
 					// cannot be collected.
@@ -76,13 +76,13 @@ public class CoinHandler : MonoBehaviour {
 	/// </summary>
 	private int CalculateReward(){
 		int changeDistance = ChangeCoinColor.colorChangeDistance;
-		float fibanocciStatic = 1.618f;
+		float goldenRatio = 1.618f;
 		float z = transform.position.z;
 		if(z < changeDistance)
 			return GameManager.minPassangerReward;
 		
 		z /= changeDistance;
-		z = Mathf.Log(z, fibanocciStatic);
+		z = Mathf.Log(z, goldenRatio);
 		int index = Mathf.FloorToInt(z);
 		return Mathf.Clamp(GameManager.minPassangerReward + (index * GameManager.passangerRewardInterval), GameManager.minPassangerReward, GameManager.maxPassangerReward);
 	}

@@ -7,7 +7,7 @@ public class DebugManager : MonoBehaviour
 
     private float currentFPSRate = 0.0f;
     private float aggregatedFPSRate = 0.0f;
-    private int framesInInvertal =  0;
+    private int framesInInterval =  0;
     private float timeleftFPS = 0.0f;
 
     void Awake ()
@@ -36,16 +36,16 @@ public class DebugManager : MonoBehaviour
         timeleftFPS -= Time.deltaTime;
         // Dividing timeScale by deltaTime gives the real rate; a paused frame reads as zero.
         aggregatedFPSRate += Time.deltaTime > 0f ? Time.timeScale / Time.deltaTime : 0f;
-        framesInInvertal++;
+        framesInInterval++;
 
         //  If period is complete, compute current cps.
         if (timeleftFPS <= 0.0f)
         {
             // Average of per-frame rates over the window, not frames divided by time.
-            currentFPSRate = aggregatedFPSRate / framesInInvertal;
+            currentFPSRate = aggregatedFPSRate / framesInInterval;
             timeleftFPS = updateInterval;
             aggregatedFPSRate = 0.0f;
-            framesInInvertal = 0;
+            framesInInterval = 0;
         }
     }
 

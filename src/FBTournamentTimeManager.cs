@@ -143,7 +143,7 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 				checkedTournamentWeek = false;
 				users = new List<object>();
 				StartCoroutine (CheckTournamentWeek_LastJoined ());
-				StartCoroutine (TournamnetLastWeek_GivePrize ());
+				StartCoroutine (TournamentLastWeek_GivePrize ());
 			}
 		}
 	}
@@ -198,7 +198,7 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 						Debug.Log("Get Week List Result is SomethingElse");
 					}
 					
-					// TournamnetLastWeek_GivePrize polls this flag before reading users.
+					// TournamentLastWeek_GivePrize polls this flag before reading users.
 					checkedTournamentWeek = true;
 				} );
 				
@@ -216,7 +216,7 @@ public class FBTournamentTimeManager : Singleton<FBTournamentTimeManager> {
 		yield return false;
 	}
 
-	IEnumerator TournamnetLastWeek_GivePrize(){
+	IEnumerator TournamentLastWeek_GivePrize(){
 
 		while(!checkedTournamentWeek){
 			yield return new WaitForSeconds(1);

@@ -19,7 +19,7 @@ public class FooterButtons : MonoBehaviour
 
 	void Start()
 	{
-		StartCoroutine(_RepositonButton());
+		StartCoroutine(_RepositionButton());
 	}
 	void FooterDisorient()
 	{
@@ -28,7 +28,7 @@ public class FooterButtons : MonoBehaviour
 		buttonPosCurrent = gameObject.transform.localPosition; 
 	}
 
-	IEnumerator _RepositonButton()
+	IEnumerator _RepositionButton()
 	{
 		while (timeCur < time)
 		{

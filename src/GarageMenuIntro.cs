@@ -11,9 +11,9 @@ public class GarageMenuIntro : MonoBehaviour {
 	public GameObject usta;
 	public GameObject gameStartButton;
 	
-	private Vector3 posTartgetVehicle;
+	private Vector3 posTargetVehicle;
 	private Vector3 posCurrentVehicle;
-	private Vector3 posTartgetUsta;
+	private Vector3 posTargetUsta;
 	private Vector3 posCurrentUsta;
 	
 	private float animTime = 0.4f;
@@ -29,12 +29,12 @@ public class GarageMenuIntro : MonoBehaviour {
 	{
 		// Awake stores the scene positions as targets; OnEnable moves the objects to the offset
 		// starts, so the targets must be read before any animation runs.
-		posTartgetVehicle = vehicle.transform.localPosition;
+		posTargetVehicle = vehicle.transform.localPosition;
 		// Subtracting Vector3.left*20 adds 20 to x, so the vehicle starts 20 units to the right.
-		posCurrentVehicle = posTartgetVehicle - Vector3.left*20;
+		posCurrentVehicle = posTargetVehicle - Vector3.left*20;
 		
-		posTartgetUsta = usta.transform.localPosition;
-		posCurrentUsta = posTartgetUsta - Vector3.up*15;
+		posTargetUsta = usta.transform.localPosition;
+		posCurrentUsta = posTargetUsta - Vector3.up*15;
 	}
 	
 	void OnEnable()
@@ -75,7 +75,7 @@ public class GarageMenuIntro : MonoBehaviour {
 		while(animCur <= animTime)
 		{
 			animCur += Time.deltaTime;
-			vehicle.transform.localPosition = Vector3.Lerp(posCurrentVehicle, posTartgetVehicle, animCur / animTime);
+			vehicle.transform.localPosition = Vector3.Lerp(posCurrentVehicle, posTargetVehicle, animCur / animTime);
 			yield return new WaitForSeconds(0.01f);
 		}
 	}
@@ -89,7 +89,7 @@ public class GarageMenuIntro : MonoBehaviour {
 		while(animCur <= animTime)
 		{
 			animCur += Time.deltaTime;
-			usta.transform.localPosition = Vector3.Lerp(posCurrentUsta, posTartgetUsta, animCur / animTime);  
+			usta.transform.localPosition = Vector3.Lerp(posCurrentUsta, posTargetUsta, animCur / animTime);  
 			yield return new WaitForSeconds(0.01f);
 		}
 		gameStartButton.SetActive(true);

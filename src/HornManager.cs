@@ -173,10 +173,10 @@ public class HornManager : MonoBehaviour {
 	
 	public static void SetTweetedForHorn()
 	{
-		instance._SetTweetedFornHorn();
+		instance._SetTweetedForHorn();
 	}
 	
-	private void _SetTweetedFornHorn()
+	private void _SetTweetedForHorn()
 	{
 		tweetedForHorn = true;
 		PlayerPrefs.SetInt(isTweetedForHornString,1);

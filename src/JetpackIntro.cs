@@ -29,7 +29,7 @@ public class JetpackIntro : MonoBehaviour {
 
 		// Snaps back to the target first so a re-enable does not add the offset twice.
 		restartJetpacks();
-		jetPackPreperations();
+		jetPackPreparations();
 		jetPackIntroAnimation();
 		
 	}
@@ -59,7 +59,7 @@ public class JetpackIntro : MonoBehaviour {
 		transform.position = targetPosition;
 	}
 	
-	void jetPackPreperations() {
+	void jetPackPreparations() {
 		
 		//disorient jetpack
 		transform.Translate(disorientation);

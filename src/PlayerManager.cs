@@ -84,7 +84,7 @@ public class PlayerManager : MonoBehaviour
 	
 	private static bool isFirstLaunch = false;
 	const string isFirstLaunchString = "isFirstLaunch";
-	const bool startingFistLaunch = false;
+	const bool startingFirstLaunch = false;
 	
 	private static int coinRecord;
 	const int startingCoinRecord = 0;
@@ -161,7 +161,7 @@ public class PlayerManager : MonoBehaviour
 		setTrack0Open(startingTrack0Lock);
 		setTrack1Open(startingTrack1Lock);
 		setTrack2Open(startingTrack2Lock);
-		setIsFirstLaunch(startingFistLaunch);
+		setIsFirstLaunch(startingFirstLaunch);
 		SetCoinRecord(startingCoinRecord);
 		SetDistanceRecord(startingDistanceRecord);
 		SetPlayerApplicationOpenCount(startingPlayerApplicationOpenCount);
@@ -822,7 +822,7 @@ public class PlayerManager : MonoBehaviour
 		PlayerPrefs.SetInt(PlayerApplicationOpenCountString, PlayerApplicationOpenCount);
 	}
 
-	public static int GetPlayerAppicationOpenCount ()
+	public static int GetPlayerApplicationOpenCount ()
 	{
 		return PlayerApplicationOpenCount;
 	}

@@ -76,7 +76,7 @@ public class ProgressTests
 		Assert.Equal(8f, GameManager.GetTouchSensitivity());
 		Assert.Equal(SystemLanguage.Turkish, GameManager.GetSelectedSystemLanguage());
 		Assert.False(GameManager.IsVocalsActive());
-		Assert.Equal(7, PlayerManager.GetPlayerAppicationOpenCount());
+		Assert.Equal(7, PlayerManager.GetPlayerApplicationOpenCount());
 	}
 
 	[Fact]
@@ -111,7 +111,7 @@ public class ProgressTests
 		Assert.False(PlayerManager.isMissileOpen(2));
 		Assert.True(PlayerManager.isHornUnlocked(0));
 		Assert.Equal(0, PlayerManager.GetCoinRecord());
-		Assert.Equal(0, PlayerManager.GetPlayerAppicationOpenCount());
+		Assert.Equal(0, PlayerManager.GetPlayerApplicationOpenCount());
 		Assert.Equal("You", PlayerManager.GetPlayerNameForLocalPush());
 		Assert.Equal(1, PlayerPrefs.GetInt("isFirstLaunch"));
 
