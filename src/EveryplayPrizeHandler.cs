@@ -30,14 +30,14 @@ public class EveryplayPrizeHandler : MonoBehaviour
 	void OnEnable()
 	{
 		// Subscribed only while enabled, so uploads finishing while disabled pay nothing.
-		Everyplay.UploadDidComplete += _UpdateCompleteEvent;
+		Everyplay.UploadDidComplete += _UploadCompleteEvent;
 	}
 	void OnDisable()
 	{
-		Everyplay.UploadDidComplete -= _UpdateCompleteEvent;
+		Everyplay.UploadDidComplete -= _UploadCompleteEvent;
 	}
 	
-	void _UpdateCompleteEvent(int videoID)
+	void _UploadCompleteEvent(int videoID)
 	{
 		// The first upload completion pays while the offer is ShareVideo, and ends the offer.
 		if (showAd == adType.ShareVideo)

@@ -15,37 +15,37 @@ public class FBTournamentInviteFriends : MonoBehaviour
         // The same store link is sent as the share link and appended to the description text.
         string appUrl = "https://play.google.com/store/apps/details?id=syritia.game.dolmusdriver";
 
-        string whatYouWant, caption;
+        string description, caption;
 
         // Only Turkish gets the Turkish text; every other language falls back to English.
         if (GameManager.GetSelectedSystemLanguage() == SystemLanguage.Turkish)
         {
-            whatYouWant = "Büyük ödülü kazanma şansı için hemen benimle turnuvada yarış! #dolmusdriver #syritia " + appUrl;
+            description = "Büyük ödülü kazanma şansı için hemen benimle turnuvada yarış! #dolmusdriver #syritia " + appUrl;
             caption = "iOS/Android Yarış Oyunu";
         }
         else
         {
-            whatYouWant = "Join the tournament with me to win the big prize! #dolmusdriver #syritia " + appUrl;
+            description = "Join the tournament with me to win the big prize! #dolmusdriver #syritia " + appUrl;
             caption = "iOS/Android Racing Game";
         }
 
-        Dictionary<string, object> fibData = new Dictionary<string, object>
+        Dictionary<string, object> shareData = new Dictionary<string, object>
         {
             { "link" , appUrl},
             { "name","Dolmus Driver"},
             { "caption" , caption},
-            { "description" , whatYouWant }
+            { "description" , description }
         };
 
         // Both branches open the same share dialog, so the composer check does not change the
         // outcome.
         if (FacebookTwitterCaller.FBCallerCanUserUseFacebookComposer())
         {
-            FacebookTwitterCaller.FBCallerShowFacebookShareDialog(fibData);
+            FacebookTwitterCaller.FBCallerShowFacebookShareDialog(shareData);
         }
         else
         {
-            FacebookTwitterCaller.FBCallerShowFacebookShareDialog(fibData);
+            FacebookTwitterCaller.FBCallerShowFacebookShareDialog(shareData);
         }
 
     }

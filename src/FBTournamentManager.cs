@@ -438,10 +438,10 @@ public class FBTournamentManager : Singleton<FBTournamentManager>
 
     private Dictionary<string, int> SortDictionary(Dictionary<string, int> members)
     {
-        List<KeyValuePair<string, int>> dschScoresList = members.ToList();
+        List<KeyValuePair<string, int>> scoresList = members.ToList();
 
-        dschScoresList.Sort((nextPair, firstPair) => firstPair.Value.CompareTo(nextPair.Value));
+        scoresList.Sort((nextPair, firstPair) => firstPair.Value.CompareTo(nextPair.Value));
 
-        return dschScoresList.ToDictionary(keyItem => keyItem.Key, valueItem => valueItem.Value);
+        return scoresList.ToDictionary(keyItem => keyItem.Key, valueItem => valueItem.Value);
     }
 }

@@ -9,8 +9,8 @@ public class Popup_Horn : MonoBehaviour
 
 	void OnEnable ()
 	{
-		foreach (GameObject hornlol in horns) {
-			hornlol.SetActive(false);
+		foreach (GameObject horn in horns) {
+			horn.SetActive(false);
 		}
 
 		// -1 means no horn chosen; all icons stay hidden and the reward label keeps its old text.

@@ -40,9 +40,9 @@ public class RestartScreen : MonoBehaviour {
         }
 
         // The selected vehicle needs at least one SoundController child, or the [0] index fails.
-        GameObject ppControlModelCopy = dolmusSelector.dolmusList[dolmusSelector.selectedDolmus];
-        ppControlModelCopy.GetComponentsInChildren<SoundController>()[0].enabled = false;
-        AudioSource[] audios = ppControlModelCopy.GetComponentsInChildren<AudioSource>();
+        GameObject dolmus = dolmusSelector.dolmusList[dolmusSelector.selectedDolmus];
+        dolmus.GetComponentsInChildren<SoundController>()[0].enabled = false;
+        AudioSource[] audios = dolmus.GetComponentsInChildren<AudioSource>();
         foreach(AudioSource aud in audios) {
             aud.enabled = false;
         }

@@ -582,36 +582,36 @@ public class SimpleCarController : MonoBehaviour {
 			euler.x += -bodyRotationLimits.x * sinSpeed;
 		} else {
 
-			// of is the width of the gear-shift window, 10% of topSpeed. With topSpeed 100, the
+			// gearWindow is the width of the gear-shift window, 10% of topSpeed. With topSpeed 100, the
 			// first window is 50..60 and the second 80..90.
-			float of = topSpeed * 0.1f;
+			float gearWindow = topSpeed * 0.1f;
 
-			if (velocity > firstGearSpeed && velocity < firstGearSpeed + of) {
+			if (velocity > firstGearSpeed && velocity < firstGearSpeed + gearWindow) {
 				
 				if(!exhaustBooster.gameObject.activeSelf){
 					exhaustBooster.gameObject.SetActive(true);
 				}
 				
-				float coeff = (velocity - firstGearSpeed) / (float)of;
+				float coeff = (velocity - firstGearSpeed) / (float)gearWindow;
 				
 				euler.x += -bodyRotationLimits.x * coeff;
 				
-			} else if (velocity > secondGearSpeed && velocity < secondGearSpeed + of) {
+			} else if (velocity > secondGearSpeed && velocity < secondGearSpeed + gearWindow) {
 				
 				if(!exhaustBooster.gameObject.activeSelf){
 					exhaustBooster.gameObject.SetActive(true);
 				}
 				
-				float coeff = (velocity - secondGearSpeed) / (float)of;
+				float coeff = (velocity - secondGearSpeed) / (float)gearWindow;
 				euler.x += -bodyRotationLimits.x * coeff * 0.5f;
 			}
 
 			//gear uretmek icin lazim
-			if (velocity < firstGearSpeed + of) {
+			if (velocity < firstGearSpeed + gearWindow) {
 
 				gear = 0;
 
-			} else if (velocity < secondGearSpeed + of) {
+			} else if (velocity < secondGearSpeed + gearWindow) {
 
 				gear = 1;
 				
@@ -632,14 +632,14 @@ public class SimpleCarController : MonoBehaviour {
 	}
 
 	float sinusInterpolationCoeff01(float current, float min, float max) {
-		float squareNumber = max - min;
+		float range = max - min;
 
 		float middlePoint = (max + min) / 2;
 
 		// Maps current to [-1, 1] across [min, max], and sin(pi * kk) then peaks at a quarter of
 		// the range either side of the middle and returns to 0 at both ends. With min -1 and max
 		// 1, current 0.5 gives kk 0.25 and sin(pi/4) ≈ 0.71.
-		float kk = (current - middlePoint) / squareNumber;
+		float kk = (current - middlePoint) / range;
 		kk = Mathf.Clamp(kk, -1, 1);
 		
 		return Mathf.Sin(Mathf.PI * kk);
@@ -933,13 +933,13 @@ public class SimpleCarController : MonoBehaviour {
 						
 					} else if (hitname.Equals("Left Button")) {
 						
-						float grabSpeed = 6;
-						steer = Mathf.Lerp(steer, carSteerLimitMin, Time.deltaTime * grabSpeed);
+						float steerSpeed = 6;
+						steer = Mathf.Lerp(steer, carSteerLimitMin, Time.deltaTime * steerSpeed);
 						
 					} else if (hitname.Equals("Right Button")) {
 						
-						float magnetSpeed = 6;
-						steer = Mathf.Lerp(steer, carSteerLimitMax, Time.deltaTime * magnetSpeed);
+						float steerSpeed = 6;
+						steer = Mathf.Lerp(steer, carSteerLimitMax, Time.deltaTime * steerSpeed);
 						
 					} else if (hitname.Equals("NOSPedal") && canUseJetpack) {
 						

@@ -18,10 +18,10 @@ public class TotalDistance : MonoBehaviour
 			isRecordAchieved = false;
 			if(isRecordLabel)
 			{
-				int intTemp= GameManager.getTotalDistance();
-				if(intTemp > GameManager.GetDistanceRecord())
+				int totalDistance= GameManager.getTotalDistance();
+				if(totalDistance > GameManager.GetDistanceRecord())
 				{
-					GameManager.SetDistanceRecord(intTemp);
+					GameManager.SetDistanceRecord(totalDistance);
 					isRecordAchieved = true;
 				}
 			}

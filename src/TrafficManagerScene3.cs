@@ -162,32 +162,32 @@ public class TrafficManagerScene3 : MonoBehaviour {
 
 		// Speed rises by baseSpeed for each lane away from lane 4: lane 4 gets 3x baseSpeed and
 		// lane 1 gets 6x. Metrobus lanes get 5x.
-		SelfDrive newBrain = newVehicle.GetComponent<SelfDrive>();
+		SelfDrive selfDrive = newVehicle.GetComponent<SelfDrive>();
 		
 		// Set Velocity, direction and others
 		if (wayId == 3 || wayId == 7)
-			newBrain.topSpeed = baseSpeed * 5;
+			selfDrive.topSpeed = baseSpeed * 5;
 		else
-			newBrain.topSpeed = 3 * baseSpeed + Mathf.Abs (wayId - 4) * baseSpeed;
+			selfDrive.topSpeed = 3 * baseSpeed + Mathf.Abs (wayId - 4) * baseSpeed;
 		if (wayId < minReverseWayIndex) {
-			newBrain.reverse = true;
+			selfDrive.reverse = true;
 		} else {
-			newBrain.reverse = false;
+			selfDrive.reverse = false;
 		}
 		
-		newBrain.transform.forward = forwardVector;
-		newBrain.rigidbody.velocity = newBrain.transform.forward * newBrain.topSpeed;
+		selfDrive.transform.forward = forwardVector;
+		selfDrive.rigidbody.velocity = selfDrive.transform.forward * selfDrive.topSpeed;
 		
-		newBrain.wayLine = wayId;
-		newBrain.roadGeneratorScene3 = roadGeneratorScene3;
-		newBrain.currentRoad = currentGeneratingRoad;
+		selfDrive.wayLine = wayId;
+		selfDrive.roadGeneratorScene3 = roadGeneratorScene3;
+		selfDrive.currentRoad = currentGeneratingRoad;
 		
-		newBrain.swearSource = swearSource;
+		selfDrive.swearSource = swearSource;
 
-		newBrain.SetupWaypoints ();
-		newBrain.SetupShadow ();
+		selfDrive.SetupWaypoints ();
+		selfDrive.SetupShadow ();
 
-		newBrain.dolmus = car;
+		selfDrive.dolmus = car;
 
 		// These three lists stay index-aligned, so every removal must drop the same index from all
 		// of them.
@@ -264,38 +264,38 @@ public class TrafficManagerScene3 : MonoBehaviour {
 			float startX = currentGeneratingWaypoints [creatingWayId] [0].position.x;
 			float endX;
 
-			Vector3 creationForwardVector;
+			Vector3 endPosition;
 			if (!roads [currentGeneratingRoad].isArc) {
-				creationForwardVector = currentGeneratingWaypoints [creatingWayId] [roadGeneratorScene3.waypointPerRoad - 1].position;
+				endPosition = currentGeneratingWaypoints [creatingWayId] [roadGeneratorScene3.waypointPerRoad - 1].position;
 			}
 			else{
-				creationForwardVector = currentGeneratingWaypoints [creatingWayId] [arcWaypointPerRoad - 1].position;
+				endPosition = currentGeneratingWaypoints [creatingWayId] [arcWaypointPerRoad - 1].position;
 			}
-			endX = creationForwardVector.x;
+			endX = endPosition.x;
 
 			float positionX =startX + (endX - startX) * lerpValue;
 
-			Vector3 targetPosition = new Vector3 (positionX, creationPointY, positionZ - generateMarginZ * 0.5f);
+			Vector3 startVector = new Vector3 (positionX, creationPointY, positionZ - generateMarginZ * 0.5f);
 
 			// The ray starts half a margin behind the spawn point, so with a margin of 38 it
 			// checks z - 19 to z + 19.
-			if (!Physics.Raycast (targetPosition, Vector3.forward, generateMarginZ)) {
+			if (!Physics.Raycast (startVector, Vector3.forward, generateMarginZ)) {
 
 				// The sideways ray covers x - 0.75 to x + 0.75. For metrobus lanes it is narrowed
 				// to x - 0.25 to x + 0.25.
-				Vector3 position2 = new Vector3 (positionX - generateMarginX * 0.5f, creationPointY, positionZ);
+				Vector3 wayVector = new Vector3 (positionX - generateMarginX * 0.5f, creationPointY, positionZ);
 
 				if (creatingWayId == 3 || creatingWayId == 7) {
-					float ray2Length = 0.5f;
-					position2.x += generateMarginX * 0.5f - ray2Length * 0.5f;
+					float carSize = 0.5f;
+					wayVector.x += generateMarginX * 0.5f - carSize * 0.5f;
 
-					if (!Physics.Raycast (position2, Vector3.right, ray2Length)) {
+					if (!Physics.Raycast (wayVector, Vector3.right, carSize)) {
 						Vector3 position = new Vector3 (positionX, creationPointY, positionZ);
-						createVehicle (position, creatingWayId, (creationForwardVector - position).normalized);
+						createVehicle (position, creatingWayId, (endPosition - position).normalized);
 						createdMetrobus++;
 					}
 				} else {
-					if (!Physics.Raycast (position2, Vector3.right, generateMarginX)) {
+					if (!Physics.Raycast (wayVector, Vector3.right, generateMarginX)) {
 						Vector3 position = new Vector3 (positionX, creationPointY, positionZ);
 
 						// The chance scales with the minibus's speed fraction, so a stopped
@@ -304,7 +304,7 @@ public class TrafficManagerScene3 : MonoBehaviour {
 						float probabality = generatingProbabality * Mathf.Clamp01 (dolmusController.velocity / dolmusController.topSpeed);
 
 						if (Random.Range (0, 99) / 100.0f < probabality)
-								createVehicle (position, creatingWayId, (creationForwardVector - position).normalized);
+								createVehicle (position, creatingWayId, (endPosition - position).normalized);
 					}
 				}
 			}
