@@ -78,12 +78,12 @@ public class ChangeCoinColor : MonoBehaviour
 		{	
 			// The colour is chosen once each time the coin comes into view and redone after it
 			// leaves.
-			if(transform.gameObject.transform.renderer.isVisible)
+			if(renderer.isVisible)
 				ChangeColor ();
 		} 
 		else 
 		{
-			if(!transform.gameObject.transform.renderer.isVisible)
+			if(!renderer.isVisible)
 				materialChanged=false;
 		}
 	}

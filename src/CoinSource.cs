@@ -21,8 +21,7 @@ public class CoinSource : MonoBehaviour {
 		if(reserve.Count > 0){
 			// Random pick, so coins leave in no fixed order.
 			int rand = Random.Range(0, reserve.Count);		
-			Transform coin = null;
-			coin = reserve[rand];
+			Transform coin = reserve[rand];
 			id = reserveID[rand];
 			reserve.RemoveAt(rand);
 			reserveID.RemoveAt(rand);

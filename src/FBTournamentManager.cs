@@ -142,7 +142,7 @@ public class FBTournamentManager : Singleton<FBTournamentManager>
         {
             queriesLeft = fb_ids.Count;
             friendsCount = fb_ids.Count;
-            tournamentAvailable = fb_ids.Count >= MIN_USERS ? true : false;
+            tournamentAvailable = fb_ids.Count >= MIN_USERS;
             Singleton<TournamentScreenManager>.Instance.FriendsNeeded(!tournamentAvailable);
             _Parse_CreateUser();
         }
@@ -403,7 +403,7 @@ public class FBTournamentManager : Singleton<FBTournamentManager>
     {
         for (int i = 0; i < prizeImages.Length; i++)
         {
-            prizeImages[i].SetActive(i == index ? true : false);   
+            prizeImages[i].SetActive(i == index);   
         }
     }
 

@@ -20,9 +20,8 @@ public class Garaj_HornSelection : MonoBehaviour {
 		// instead of a formatted in-game cost.
 		if(itemIndex == 3 || itemIndex == 7 || itemIndex == 9 || itemIndex == 13) {
 			string storeIndex = _ConvertStoreIndex(itemIndex);
-			string tempString = StoreScript.GetPrice(storeIndex);
 			if(priceLabel)
-				priceLabel.text = tempString;
+				priceLabel.text = StoreScript.GetPrice(storeIndex);
 		}
 		else if(itemIndex != -1 && priceLabel)
 			priceLabel.text = PlayerManager.GetHornCost(itemIndex).ToString("0,000");

@@ -26,9 +26,8 @@ public class Garaj_VinlySelection : MonoBehaviour {
 		// These six decals are store products; all other indices show the in-game cost.
 		if(itemIndex == 1 || itemIndex == 5 || itemIndex == 6 || itemIndex == 7 || itemIndex == 17 || itemIndex == 19) {
 			string storeIndex = _ConvertStoreIndex(itemIndex);
-			string tempString = StoreScript.GetPrice(storeIndex);
 			if(priceLabel)
-				priceLabel.text = tempString;
+				priceLabel.text = StoreScript.GetPrice(storeIndex);
 		}
 		else if(itemIndex != -1 && priceLabel)
 			priceLabel.text = PlayerManager.GetVinlyCost(itemIndex).ToString("0,000");

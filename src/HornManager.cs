@@ -64,8 +64,7 @@ public class HornManager : MonoBehaviour {
 			PlayerManager.ReduceMoney(hornPrices[index]);
 			_GainHorn(hornAmounts[index]);
 			
-			int hornAmount = hornAmounts[index];
-			_ShowHornUsageBoughtAlert(hornAmount);
+			_ShowHornUsageBoughtAlert(hornAmounts[index]);
 			
 			_SaveHornAmount();
 		}
@@ -146,10 +145,7 @@ public class HornManager : MonoBehaviour {
 	
 	public static bool IsSharedForHorn()
 	{
-		if(instance.sharedForHorn)
-			return true;
-		else
-			return false;
+		return instance.sharedForHorn;
 	}
 	
 	public static void SetSharedForHorn()
@@ -165,10 +161,7 @@ public class HornManager : MonoBehaviour {
 	
 	public static bool IsTweetedForHorn()
 	{
-		if(instance.tweetedForHorn)
-			return true;
-		else
-			return false;
+		return instance.tweetedForHorn;
 	}
 	
 	public static void SetTweetedForHorn()

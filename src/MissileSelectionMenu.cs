@@ -154,7 +154,7 @@ public class MissileSelectionMenu : MonoBehaviour {
 		float animationTime = killTime/3;
 		
 		var arg1 = new Hashtable();
-        arg1.Add("delay", (float)0);
+        arg1.Add("delay", 0f);
         arg1.Add("time", animationTime);
 		arg1.Add("amount", disorientation);
         iTween.MoveBy(missiles, arg1);

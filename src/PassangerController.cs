@@ -121,10 +121,10 @@ public class PassangerController : MonoBehaviour {
         // 0.447 ≈ 0.76.
         float currentAspectRatio;
         if(Screen.width > Screen.height) {
-            currentAspectRatio = (float)((float)Screen.width / (float)Screen.height);
+            currentAspectRatio = (float)Screen.width / Screen.height;
         }
         else {
-            currentAspectRatio = (float)((float)Screen.height / (float)Screen.width);
+            currentAspectRatio = (float)Screen.height / Screen.width;
         }
 
         float aspectRatioDifference = currentAspectRatio - baseAspectRatio;
@@ -230,7 +230,7 @@ public class PassangerController : MonoBehaviour {
                 // Rewards fall into colour bands 20 wide from minPassangerReward. For example, min
                 // + 45 gives index 2.
                 int colorIndex = reward - GameManager.minPassangerReward;
-                colorIndex = colorIndex / 20;
+                colorIndex = colorIndex / GameManager.passangerRewardInterval;
                 // This must run before collectedCoins++ because ChangeIconColor treats a count of
                 // 0 as the first coin.
                 ChangeIconColor(id, colorIndex);

@@ -21,7 +21,7 @@ public class ReadMoneyFromPlayerPrefs : MonoBehaviour {
 	void Update () {
         // PlayerManager is the source of truth, and any change there restarts the count.
         if(money != PlayerManager.GetMoney()) {
-            money = (int)PlayerManager.GetMoney();
+            money = PlayerManager.GetMoney();
 
             isMoneyChanged = true;
         }
@@ -33,8 +33,7 @@ public class ReadMoneyFromPlayerPrefs : MonoBehaviour {
 	}
 
     void UpdateMoneyText() {
-        // Only numbers are ever written to guiText.text in the shown code, which int.Parse relies
-        // on.
+        // Only numbers are ever written to guiText.text, which int.Parse relies on.
         int displayedMoney = int.Parse(guiText.text);
 
         if(displayedMoney < money) {

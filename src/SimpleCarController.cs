@@ -344,9 +344,7 @@ public class SimpleCarController : MonoBehaviour {
 
 		float speed = ((rigidbody.velocity.z * speedDisplayCoeff));
 
-		int tmp = Mathf.CeilToInt(speed);
-
-		speedmeter.text = tmp.ToString() + " KM/S";
+		speedmeter.text = Mathf.CeilToInt(speed).ToString() + " KM/S";
 
 		if (!crashed) {
 			Move();
@@ -420,7 +418,6 @@ public class SimpleCarController : MonoBehaviour {
 					throttle -= brakeAcc;
 				}
 
-				isBraking = true;
 				if (jetpackController.IsNosActive()) {
 					jetpackController.setActiveNos(false);
 				}
@@ -592,7 +589,7 @@ public class SimpleCarController : MonoBehaviour {
 					exhaustBooster.gameObject.SetActive(true);
 				}
 				
-				float coeff = (velocity - firstGearSpeed) / (float)gearWindow;
+				float coeff = (velocity - firstGearSpeed) / gearWindow;
 				
 				euler.x += -bodyRotationLimits.x * coeff;
 				
@@ -602,7 +599,7 @@ public class SimpleCarController : MonoBehaviour {
 					exhaustBooster.gameObject.SetActive(true);
 				}
 				
-				float coeff = (velocity - secondGearSpeed) / (float)gearWindow;
+				float coeff = (velocity - secondGearSpeed) / gearWindow;
 				euler.x += -bodyRotationLimits.x * coeff * 0.5f;
 			}
 

@@ -8,7 +8,7 @@ public class SpriteSizeChangerByHorizontalScale : MonoBehaviour
 {
 	private void Start()
 	{
-		float camOrthographicSize =((Camera.main).camera.orthographicSize);
+		float camOrthographicSize = Camera.main.orthographicSize;
 		
 		float camTotalWidth=camOrthographicSize*Screen.width/Screen.height;
 		

@@ -10,7 +10,7 @@ public class SpriteSizeChangerByHorizontalScaleScaleUp : MonoBehaviour
 
 	void Start()
 	{
-		float camOrthographicSize =((Camera.main).camera.orthographicSize);
+		float camOrthographicSize = Camera.main.orthographicSize;
 		
 		float camTotalWidth = camOrthographicSize * Screen.width / Screen.height;
 

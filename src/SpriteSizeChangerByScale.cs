@@ -8,7 +8,7 @@ public class SpriteSizeChangerByScale : MonoBehaviour
 {
 	void Start()                                                                                                                                                                                                                                                                            
 	{
-		float camOrthographicSize =((Camera.main).camera.orthographicSize);
+		float camOrthographicSize = Camera.main.orthographicSize;
 		
 		float camTotalWidth=camOrthographicSize*Screen.width/Screen.height;                                                                                                                                                                                                             
 		float referenceWidth = 12.44246f;
