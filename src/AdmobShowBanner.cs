@@ -61,7 +61,7 @@ public class AdmobShowBanner : MonoBehaviour
 		{
 			Debug.Log("Creating Banner - Request");
 			#if UNITY_ANDROID
-			AdMobAndroid.createBanner("ca-app-pub-0000000000000000/0000000000", AdMobAndroidAd.ADMOB_BANNER, adPlacement);
+			AdMobAndroid.createBanner("ca-app-pub-0000000000000000/0000000000", AdMobAndroidAd.phone320x50, adPlacement);
 			AdMobAndroid.hideBanner(false);
 			#endif
 		}

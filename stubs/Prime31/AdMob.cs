@@ -11,7 +11,7 @@ public enum AdMobAdPlacement
 
 public enum AdMobAndroidAd
 {
-	ADMOB_BANNER,
+	phone320x50,
 }
 
 public static class AdMobAndroid
