@@ -3,7 +3,7 @@ using UnityEngine;
 public class BuyHorn : MonoBehaviour {
 
     /// <summary>
-    /// Last enabled instance wins; HornPurchased relies on it being set.
+    /// Last instance to run Awake wins; HornPurchased relies on it being set.
     /// </summary>
     public static BuyHorn instance;
 

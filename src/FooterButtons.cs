@@ -33,7 +33,7 @@ public class FooterButtons : MonoBehaviour
 		while (timeCur < time)
 		{
 			timeCur += Time.deltaTime;
-			// Time/time reaches or passes 1; Lerp clamps, so it ends exactly at the original.
+			// timeCur/time reaches or passes 1; Lerp clamps, so it ends exactly at the original.
 			gameObject.transform.localPosition = Vector3.Lerp(buttonPosCurrent, buttonPosOriginal, (timeCur/time));
 			yield return new WaitForSeconds(0.01f);
 		}
