@@ -336,8 +336,8 @@ public class GameManager : MonoBehaviour {
 
 	public static void ReadSoundFxOnOff(){
 		if(PlayerPrefs.HasKey (soundFxSettingString)){
-			int storedMusicValue = PlayerPrefs.GetInt(soundFxSettingString);
-			if(storedMusicValue == 0){
+			int storedSoundFxValue = PlayerPrefs.GetInt(soundFxSettingString);
+			if(storedSoundFxValue == 0){
 				isSoundFxActive = false;
 			}
 			else{
@@ -363,8 +363,8 @@ public class GameManager : MonoBehaviour {
 	
 	public static void ReadVocalsOnOff(){
 		if(PlayerPrefs.HasKey (vocalSettingString)){
-			int storedMusicValue = PlayerPrefs.GetInt(vocalSettingString);
-			if(storedMusicValue == 0){
+			int storedVocalValue = PlayerPrefs.GetInt(vocalSettingString);
+			if(storedVocalValue == 0){
 				isVocalActive = false;
 			}
 			else{
@@ -436,7 +436,7 @@ public class GameManager : MonoBehaviour {
 	/// When the key is missing, 5 is saved as the default. After that the value always comes back
 	/// from prefs as a whole number.
 	/// </summary>
-	public static void ReadGyroscoopeSensitivity(){
+	public static void ReadGyroscopeSensitivity(){
 		if(PlayerPrefs.HasKey(gyroSensitivityString)){
 			gyroSensitivity = PlayerPrefs.GetInt(gyroSensitivityString);
 		}

@@ -132,7 +132,7 @@ public class PlayerManager : MonoBehaviour
 		PlayerApplicationOpenCountTracker();
 		PlayerNameForLocalPushTracker();
 		GameManager.ReadControlMode();
-		GameManager.ReadGyroscoopeSensitivity();
+		GameManager.ReadGyroscopeSensitivity();
 		GameManager.ReadTouchSensitivity();
 		GameManager.ReadSelectedSystemLanguage();
 		GameManager.ReadMusicOnOff();

@@ -261,11 +261,11 @@ public class RoadGenerator : MonoBehaviour {
 			// child count.
 			if(roadList[r].roadTransform.name.Equals("PART18Arc1") || roadList[r].roadTransform.name.Equals("PART19Arc2")){
 				Transform[] trns = roadList[r].roadTransform.FindChild("ArcWaypoints").GetComponentsInChildren<Transform>();
-				int wayPointPerRoad = 8;
-				int roadPerBuilding = 8;
-				roadList[r].waypoints = new Transform[wayPointPerRoad][];
-				for(int i = 0; i < wayPointPerRoad; i ++){
-					roadList[r].waypoints[i] = new Transform[roadPerBuilding];	
+				int rowPerRoad = 8;
+				int waypointPerRow = 8;
+				roadList[r].waypoints = new Transform[rowPerRoad][];
+				for(int i = 0; i < rowPerRoad; i ++){
+					roadList[r].waypoints[i] = new Transform[waypointPerRow];	
 				}
 				for(int i = 0; i < trns.Length;i ++){
 					char st = trns[i].name[0];

@@ -321,8 +321,8 @@ public class RoadGeneratorScene3 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Builds waypoints[row][lane] for each part from child names. The first character is the lane
-	/// letter, so 'A' becomes 0, and the last character gives the waypoint row.
+	/// Builds waypoints[row][column] for each part from child names. The first character is the
+	/// column letter, so 'A' becomes 0, and the last character gives the waypoint row.
 	/// </summary>
 	void SetupWaypoints()
 	{
@@ -348,14 +348,14 @@ public class RoadGeneratorScene3 : MonoBehaviour
                     // GetComponentsInChildren also returns the container itself. Any name whose
                     // last character is not a digit is skipped by TryParse.
                     char letter = partWaypoints[j].name[0];
-                    int wayLine = letter - 65;
+                    int column = letter - 'A';
 
                     string waypointNumberStr = partWaypoints[j].name.Substring(partWaypoints[j].name.Length - 1, 1);
 
                     int waypointNumber;
                     if (int.TryParse(waypointNumberStr, out waypointNumber))
                     {
-                        roadList[i].waypoints[waypointNumber - 1][wayLine] = partWaypoints[j];
+                        roadList[i].waypoints[waypointNumber - 1][column] = partWaypoints[j];
                     }
                 }
             }  
@@ -381,25 +381,25 @@ public class RoadGeneratorScene3 : MonoBehaviour
                     for (int j = 0; j < partWaypoints.Length; j++)
                     {
                         char letter = partWaypoints[j].name[2];
-                        int wayLine = letter - 65;
+                        int column = letter - 'A';
 
-                        int currentRoad;
+                        int section;
 
-                        if (wayLine < 0)
+                        if (column < 0)
                         {
                             letter = partWaypoints[j].name[3];
-                            wayLine = letter - 65;
-                            currentRoad = 10;
-                            currentRoad += partWaypoints[j].name[2] - 48;
+                            column = letter - 'A';
+                            section = 10;
+                            section += partWaypoints[j].name[2] - '0';
                         }
                         else
                         {
-                            currentRoad = partWaypoints[j].name[1] - 48;
+                            section = partWaypoints[j].name[1] - '0';
                         }
 
-                        // Only lanes A to C, indices 0 to 2, are kept on the Bosphorus part. Other
-                        // lanes are ignored.
-                        if (wayLine >= 3)
+                        // Only columns A to C, indices 0 to 2, are kept on the Bosphorus part. Other
+                        // columns are ignored.
+                        if (column >= 3)
                         {
                             continue;
                         }
@@ -416,7 +416,7 @@ public class RoadGeneratorScene3 : MonoBehaviour
                                 waypointNumber = 10;
                             }
 
-                            roadList[i].waypoints[(currentRoad - 1) * 8 + waypointNumber - 1][wayLine] = partWaypoints[j];
+                            roadList[i].waypoints[(section - 1) * 8 + waypointNumber - 1][column] = partWaypoints[j];
                         }
                     }	 
                 }
@@ -425,7 +425,7 @@ public class RoadGeneratorScene3 : MonoBehaviour
                     for (int j = 0; j < partWaypoints.Length; j++)
                     {
                         char letter = partWaypoints[j].name[0];
-                        int wayLine = letter - 65;
+                        int column = letter - 'A';
 
                         string waypointNumberStr = partWaypoints[j].name.Substring(partWaypoints[j].name.Length - 1, 1);
 
@@ -436,7 +436,7 @@ public class RoadGeneratorScene3 : MonoBehaviour
                             {
                                 waypointNumber = 10;
                             }
-                            roadList[i].waypoints[waypointNumber - 1][wayLine] = partWaypoints[j];
+                            roadList[i].waypoints[waypointNumber - 1][column] = partWaypoints[j];
                         }
                     }
                 }
