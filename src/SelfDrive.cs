@@ -9,8 +9,7 @@ using UnityEngine;
 public class SelfDrive : MonoBehaviour 
 {
     /// <summary>
-    /// This constant is never read. The 5-unit look-ahead distances in Move are written out
-    /// directly.
+    /// The look-ahead distance along z in Move: a waypoint closer than this is passed.
     /// </summary>
     private const float tolerance = 5f;
 
@@ -595,7 +594,7 @@ public class SelfDrive : MonoBehaviour
 
 			if (!reverse) 
 			{
-				if (diff.z > 5.0f)
+				if (diff.z > tolerance)
 				{
 					throttle = 1f;
 
@@ -611,10 +610,8 @@ public class SelfDrive : MonoBehaviour
 				{
 					// Skips every waypoint that is closer than 5 units ahead. When a row runs out,
 					// it switches part and stops, and the next frame aims at the new row.
-					while (diff.z < 5.0f)
+					while (diff.z < tolerance)
 					{
-                        bool isBreak = false;
-
 						if (nextTargetWaypoint < waypoints.Length - 1)
 						{
 							nextTargetWaypoint++;
@@ -624,19 +621,14 @@ public class SelfDrive : MonoBehaviour
 						else
 						{
 							UpdateRoad();
-                            isBreak = true;
+							break;
 						}
-
-                        if (isBreak == true)
-                        {
-                            break;
-                        }
 					}
 				}
 			}
 			else
 			{
-                if (diff.z < 0 && Mathf.Abs(diff.z) > 5.0f)
+                if (diff.z < 0 && Mathf.Abs(diff.z) > tolerance)
                 {
                     throttle = 1f;
                     steer = Mathf.Lerp(steer, forward.x, Time.deltaTime * 10);
@@ -670,9 +662,7 @@ public class SelfDrive : MonoBehaviour
     {
         // The root object's layer is turned into a one-bit mask and compared for exact equality,
         // so dolmusLayer must contain only the minibus layer.
-        LayerMask collisionLayer = (LayerMask)collision.transform.root.gameObject.layer;
-        
-        int bitLayerCompared = 1 << (int)collisionLayer;
+        int bitLayerCompared = 1 << collision.transform.root.gameObject.layer;
 
         if (!crashed)
         {
@@ -734,9 +724,7 @@ public class SelfDrive : MonoBehaviour
 
     void OnTriggerEnter(Collider coll)
 	{
-        LayerMask collisionLayer = (LayerMask)coll.transform.root.gameObject.layer;
-
-        int bitLayerCompared = 1 << (int)collisionLayer;
+        int bitLayerCompared = 1 << coll.transform.root.gameObject.layer;
 
         // The minibus entering this trigger counts as a near miss. It sets the GameManager flags
         // once per activation, and only when a swear transform exists.
